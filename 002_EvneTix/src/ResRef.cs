@@ -1,0 +1,8 @@
+using System;
+
+
+[Serializable]
+public class ResRef
+{
+    public string res;
+}
