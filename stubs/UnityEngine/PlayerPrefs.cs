@@ -39,7 +39,7 @@ namespace UnityEngine
     /// Ints, floats and strings by key, as Unity's PlayerPrefs: a key holds one value of one type;
     /// reading it as another type gives the default. The file is "playerprefs.txt" in the data
     /// folder, one entry a line: type letter (i, f, s), tab, key, tab, value, with backslash,
-    /// tab, carriage return and newline escaped (and a lone surrogate as \\uXXXX).
+    /// tab, carriage return and newline escaped (and a lone surrogate as \uXXXX).
     /// </summary>
     public static class PlayerPrefs
     {
