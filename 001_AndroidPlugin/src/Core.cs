@@ -22,11 +22,13 @@ namespace AndroidPlugin {
     static bool _IsAmazonInit = false;
 
     /// <summary>
-    /// The handler argument is not stored; only DEBUG is refreshed, and since getDebug returns
-    /// false it always ends up false.
+    /// Keeps the handler and creates the receiver that passes the native side's messages on to it;
+    /// DEBUG is refreshed, and since getDebug returns false it always ends up false.
     /// </summary>
     public static void Initialize(EventHandler handler) {
       DEBUG = getDebug();
+      PrivateHandler.handler = handler;
+      CreateEventHandler();
     }
 
     /// <summary>
