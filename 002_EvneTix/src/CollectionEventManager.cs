@@ -1,14 +1,11 @@
 using UnityEngine;
 using AndroidPlugin;
-using AndroidPlugin.Utils;
-using AndroidPlugin.GameServices.Achievements;
-using AndroidPlugin.Inapp;
+using static AndroidPlugin.GameServices.Achievements;
+using static AndroidPlugin.Inapp;
 using System.Collections.Generic;
-using AndroidPlugin.GameServices.Events;
-using AndroidPlugin.GameServices.Leaderboards;
-using AndroidPlugin.GameServices.Players;
-using AndroidPlugin.GameServices.Quests;
-using AndroidPlugin.GameServices.States;
+using static AndroidPlugin.GameServices.Leaderboards;
+using Event = AndroidPlugin.GameServices.Events.Event;
+using Q = AndroidPlugin.GameServices.Quests.Quest;
 
 public class CollectionEventManager : EventHandler
 {
@@ -17,10 +14,10 @@ public class CollectionEventManager : EventHandler
     public static event System.Action eventGameServices_onSignInSucceeded = delegate () { };
     public static event System.Action eventGameServices_onSignInCanceled = delegate () { };
     public static event System.Action onAchievmentsSync = delegate () { };
-    public static event System.Action<Quest> eventGameServices_onQuestCompleted = delegate (Quest e) { };
+    public static event System.Action<Q> eventGameServices_onQuestCompleted = delegate (Q e) { };
     public static event System.Action<int, List<Event>> eventGameServices_onQuestEventResult = delegate (int i, List<Event> e) { };
-    public static event System.Action<List<Quest>> eventGameServices_onQuestsLoaded = delegate (List<Quest> li) { };
-    public static event System.Action<Quest> eventGameServices_onQuestsClicked = delegate (Quest e) { };
+    public static event System.Action<List<Q>> eventGameServices_onQuestsLoaded = delegate (List<Q> li) { };
+    public static event System.Action<Q> eventGameServices_onQuestsClicked = delegate (Q e) { };
     public static Dictionary<string, int> achievments_step = new Dictionary<string, int>();
     
     #region ads event
@@ -167,7 +164,7 @@ public class CollectionEventManager : EventHandler
     // ============================ Inapp region end
     #endregion
     #region GameServices quest event
-    public override void GameServices_onQuestCompleted(Quest quest)
+    public override void GameServices_onQuestCompleted(Q quest)
     {
         eventGameServices_onQuestCompleted(quest);
     }
@@ -177,12 +174,12 @@ public class CollectionEventManager : EventHandler
         eventGameServices_onQuestEventResult( statusCode, data);
     }
 
-    public override void GameServices_onQuestsLoaded(int statusCode, List<Quest> data)
+    public override void GameServices_onQuestsLoaded(int statusCode, List<Q> data)
     {
         eventGameServices_onQuestsLoaded(data);
     }
 
-    public override void GameServices_onQuestsClicked(Quest quest)
+    public override void GameServices_onQuestsClicked(Q quest)
     {
         eventGameServices_onQuestsClicked(quest);
     }

@@ -28,26 +28,26 @@ public class EvneTixManager : MonoBehaviour {
         //支付初始化回调
         channelClient.OnInitializeFailed += (object sender, PurchaseResultEventArgs args) =>
         {
-            Utils.Log("初始化支付SDK失败：" + args.Message);
+            EvneTix.Channel.Utils.Log("初始化支付SDK失败：" + args.Message);
         };
 
         //支付成功回调
         channelClient.OnPurchaseSuccess += (object sender, PurchaseResultEventArgs args) =>
         {
-            Utils.Log("购买商品成功：" + args.Message);
+            EvneTix.Channel.Utils.Log("购买商品成功：" + args.Message);
             PaySuccess(args.Message);
         };
 
         //支付失败回调
         channelClient.OnPurchaseFailed += (object sender, PurchaseResultEventArgs args) =>
         {
-            Utils.Log("购买商品失败：" + args.Message);
+            EvneTix.Channel.Utils.Log("购买商品失败：" + args.Message);
         };
 
         //支付漏单检查回调
         channelClient.OnResumePurchase += (object sender, PurchaseResultEventArgs args) =>
         {
-            Utils.Log("检查漏单ID：" + args.Message);
+            EvneTix.Channel.Utils.Log("检查漏单ID：" + args.Message);
             CheckPaySuccess(args.Message);
         };
 

@@ -210,11 +210,11 @@ public class PluginScript : MonoBehaviour
 	{
 	}
 
-	public void showPub (int idLastPub, int offsetX = 0, int offsetY = 0)
+	public void showPub (int idLastPub = 0, int offsetX = 0, int offsetY = 0)
 	{
 	}
 
-	public void hidePub (int idLastPub)
+	public void hidePub (int idLastPub = 0)
 	{
 	}
 

@@ -86,7 +86,7 @@ public class Quest : MonoBehaviour
 
 	void completed (Q quest)
 	{
-		if (quest.state == Q.State.COMPLETED && quest.currentMilestone.state == Milestone.State.COMPLETED_NOT_CLAIMED)
+		if (quest.state == Q.State.STATE_COMPLETED && quest.currentMilestone.state == Milestone.State.STATE_COMPLETED_NOT_CLAIMED)
 		{
 			AndroidPlugin.GameServices.Quests.claim (quest.id, quest.currentMilestone.milestoneId);
 			data = quest.currentMilestone.reward;

@@ -127,7 +127,11 @@ namespace PluginProps
         /// <summary>
         /// 退款
         /// </summary>
-        InAppRefound = 7
+        InAppRefound = 7,
+        /// <summary>
+        /// 待支付
+        /// </summary>
+        InAppPending = 8
     }
 
     /// <summary>

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class LanguageHelper
+{
+	public static bool isFrench()
+	{
+		return Application.systemLanguage == SystemLanguage.French;
+	}
+}
