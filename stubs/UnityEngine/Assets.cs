@@ -167,6 +167,7 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public string error { get; private set; }
+        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
         public byte[] bytes { get; private set; }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public bool isDone { get { return true; } }

@@ -188,3 +188,11 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int index) { StandIn.RequestScene(StandIn.SceneName(index)); }
     }
 }
+
+namespace UnityEngine
+{
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
+    }
+}
