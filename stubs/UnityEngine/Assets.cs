@@ -27,11 +27,14 @@ namespace UnityEngine
 
     public enum TextureWrapMode { Repeat, Clamp }
 
+    public enum TextureFormat { ARGB32 = 5 }
+
     public sealed class Texture2D : Texture
     {
         byte[] data = new byte[0];
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         /// <summary>Keeps the bytes as they are; no image is decoded.</summary>
         public bool LoadImage(byte[] bytes) { data = bytes; return bytes != null && bytes.Length > 0; }
         public byte[] EncodeToPNG() { return data; }
