@@ -45,7 +45,7 @@ public class Degrade : MaskableGraphic
     {
         toFill.Clear();
         Vector4 v = GetDrawingDimensions();
-        Vector4 uv = (s != null) ? Sprites.DataUtility.GetOuterUV(s) : Vector4.zero;
+        Vector4 uv = (s != null) ? UnityEngine.Sprites.DataUtility.GetOuterUV(s) : Vector4.zero;
         // Column i (0 then 1) holds pointsMiddle.Length + 2 vertices, so column 1 starts at index
         // Length + 2.
         for (int i = 0; i <= 1; i++)
@@ -97,7 +97,7 @@ public class Degrade : MaskableGraphic
     /// </summary>
     Vector4 GetDrawingDimensions()
     {
-        var padding = s == null ? Vector4.zero : Sprites.DataUtility.GetPadding(s);
+        var padding = s == null ? Vector4.zero : UnityEngine.Sprites.DataUtility.GetPadding(s);
         var size = s == null ? Vector2.zero : new Vector2(s.rect.width, s.rect.height);
 
         var r = GetPixelAdjustedRect();

@@ -26,12 +26,14 @@ namespace UnityEngine
     }
 
     public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureFormat { ARGB32 }
 
     public sealed class Texture2D : Texture
     {
         byte[] data = new byte[0];
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         /// <summary>Keeps the bytes as they are; no image is decoded.</summary>
         public bool LoadImage(byte[] bytes) { data = bytes; return bytes != null && bytes.Length > 0; }
         public byte[] EncodeToPNG() { return data; }
@@ -73,6 +75,36 @@ namespace UnityEngine
     }
 
     public sealed class RuntimeAnimatorController : Object { }
+
+    /// <summary>Holds its controller; no animation runs.</summary>
+    public sealed class Animator : Behaviour
+    {
+        public RuntimeAnimatorController runtimeAnimatorController;
+    }
+
+    /// <summary>Immediate-mode GUI: nothing is drawn.</summary>
+    public static class GUI
+    {
+        public static void Label(Rect position, GUIContent content, GUIStyle style) { }
+    }
+
+    public sealed class GUIContent
+    {
+        public string text;
+        public GUIContent(string text) { this.text = text; }
+    }
+
+    public sealed class GUIStyleState
+    {
+        public Color textColor;
+    }
+
+    public sealed class GUIStyle
+    {
+        public int fontSize;
+        public FontStyle fontStyle;
+        public GUIStyleState normal = new GUIStyleState();
+    }
 
     /// <summary>A blank sound: it has a length and nothing to hear.</summary>
     public sealed class AudioClip : Object
