@@ -26,6 +26,7 @@ namespace UnityEngine
     }
 
     public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureFormat { ARGB32 }
 
     public enum TextureFormat { ARGB32 = 5 }
 
@@ -76,6 +77,36 @@ namespace UnityEngine
     }
 
     public sealed class RuntimeAnimatorController : Object { }
+
+    /// <summary>Holds its controller; no animation runs.</summary>
+    public sealed class Animator : Behaviour
+    {
+        public RuntimeAnimatorController runtimeAnimatorController;
+    }
+
+    /// <summary>Immediate-mode GUI: nothing is drawn.</summary>
+    public static class GUI
+    {
+        public static void Label(Rect position, GUIContent content, GUIStyle style) { }
+    }
+
+    public sealed class GUIContent
+    {
+        public string text;
+        public GUIContent(string text) { this.text = text; }
+    }
+
+    public sealed class GUIStyleState
+    {
+        public Color textColor;
+    }
+
+    public sealed class GUIStyle
+    {
+        public int fontSize;
+        public FontStyle fontStyle;
+        public GUIStyleState normal = new GUIStyleState();
+    }
 
     /// <summary>A blank sound: it has a length and nothing to hear.</summary>
     public sealed class AudioClip : Object
