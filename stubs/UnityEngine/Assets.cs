@@ -28,8 +28,6 @@ namespace UnityEngine
     public enum TextureWrapMode { Repeat, Clamp }
     public enum TextureFormat { ARGB32 }
 
-    public enum TextureFormat { ARGB32 = 5 }
-
     public sealed class Texture2D : Texture
     {
         byte[] data = new byte[0];
