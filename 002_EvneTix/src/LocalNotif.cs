@@ -41,11 +41,13 @@ public class LocalNotif : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// On every resume the notifications already scheduled are cleared.
+	/// Going to background schedules the notifications; on every resume those scheduled are cleared.
 	/// </summary>
 	void OnApplicationPause( bool pauseStatus ){
 		if (!pauseStatus) {
 			Init ();
+		} else {
+			createNotifs ();
 		}
 	}
 
@@ -86,16 +88,17 @@ public class LocalNotif : MonoBehaviour {
 
 		//génériques
 		foreach (NotifParams g in notifsParams) {
+			createNotif (g.time, g.content, g.track);
 		}
 	}
 
 	void createNotif( System.DateTime time, string content, string track ){
 		// Dates already past are dropped.
 		double t = (time - System.DateTime.Now).TotalSeconds;
-		if (t <= 0) {
+		if (t <= 0 || !isEnable ()) {
 			return;
 		}
-		isEnable ();
+		Alerts.add (Alerts.currentTimeMillis () + (long)(t * 1000), app_name.str, content, track);
 	}
 
 	public void clear(){

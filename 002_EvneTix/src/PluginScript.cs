@@ -153,14 +153,17 @@ public class PluginScript : MonoBehaviour
 
 	public void showMoreGames ()
 	{
+		AndroidPlugin.Zalrivia.showMoreGames ();
 	}
 
 	public void showOtherGames ()
 	{
+		AndroidPlugin.Zalrivia.showOtherGames ();
 	}
 
 	public void showNews ()
 	{
+		AndroidPlugin.Zalrivia.showNews ();
 	}
 
 	public void showPromo ()
@@ -212,10 +215,12 @@ public class PluginScript : MonoBehaviour
 
 	public void showPub (int idLastPub = 0, int offsetX = 0, int offsetY = 0)
 	{
+		AndroidPlugin.Adskit.showAds (idLastPub);
 	}
 
 	public void hidePub (int idLastPub = 0)
 	{
+		AndroidPlugin.Adskit.hideAds (idLastPub);
 	}
 
 	public void initTracker (string idTracker)
@@ -228,6 +233,7 @@ public class PluginScript : MonoBehaviour
 
 	public void track (string track)
 	{
+		AndroidPlugin.Analytics.track (track);
 	}
 
 	public void trackDimension (int dimentionID, int val)
@@ -248,6 +254,7 @@ public class PluginScript : MonoBehaviour
 
 	public void SendServicesEvent (string name, int increment)
 	{
+		AndroidPlugin.GameServices.Events.increment (idandroid_of_event (name), increment);
 	}
 
 	public void initGameCenter ()
@@ -278,8 +285,11 @@ public class PluginScript : MonoBehaviour
 	{
 		if (!gameCenter)
 			return;
-		if (achivementExist (idAchievement) == -1)
+		int index = achivementExist (idAchievement);
+		if (index == -1)
 			Debug.LogError ("Achievement -" + idAchievement + "- not found");
+		else
+			AndroidPlugin.GameServices.Achievements.unlock (listAchievements [index].idAndroid);
 	}
 
 	[System.Obsolete("use string identifier")]
@@ -305,8 +315,11 @@ public class PluginScript : MonoBehaviour
 	{
 		if (!gameCenter)
 			return;
-		if (achivementExist (idAchievement) == -1)
+		int index = achivementExist (idAchievement);
+		if (index == -1)
 			Debug.LogError ("Achievmennt -" + idAchievement + "- not found");
+		else
+			AndroidPlugin.GameServices.Achievements.increment (listAchievements [index].idAndroid, increment);
 	}
 
 	[System.Obsolete("use string identifier")]
@@ -338,8 +351,11 @@ public class PluginScript : MonoBehaviour
 	{
 		if (!gameCenter)
 			return;
-		if (leaderboardExist (idLeaderboard) == -1)
+		int index = leaderboardExist (idLeaderboard);
+		if (index == -1)
 			Debug.LogError ("leaderboard -" + idLeaderboard + "- not found");
+		else
+			AndroidPlugin.GameServices.Leaderboards.submitScore (listLeaderboards [index].idAndroid, score);
 	}
 
 	[System.Obsolete("use string identifier")]
@@ -353,6 +369,7 @@ public class PluginScript : MonoBehaviour
 
 	public void showQuests ()
 	{
+		AndroidPlugin.GameServices.Quests.show (AndroidPlugin.GameServices.Quests.Select.SELECT_ALL_QUESTS);
 	}
 
 	public void showLeaderboardAchievements ()
@@ -361,27 +378,32 @@ public class PluginScript : MonoBehaviour
 
 	public void showAchievements ()
 	{
+		AndroidPlugin.GameServices.Achievements.show ();
 	}
 
 	public void showLeaderboards ()
 	{
+		AndroidPlugin.GameServices.Leaderboards.showAll ();
 	}
 
 	public void showLeaderboard (string id)
 	{
+		AndroidPlugin.GameServices.Leaderboards.show (id);
 	}
 
 	public void GPGSLogin ()
 	{
+		AndroidPlugin.GameServices.signIn ();
 	}
 
 	public void GPGSLogout ()
 	{
+		AndroidPlugin.GameServices.signOut ();
 	}
 
 	public bool isSignedIn ()
 	{
-		return false;
+		return AndroidPlugin.GameServices.isSignedIn ();
 	}
 
 	public void showBuyFeature (string featureID, string title, string desc, string developerPayload)
@@ -424,6 +446,7 @@ public class PluginScript : MonoBehaviour
 
 	public void share (string msg, string subject, string title, string shareURL)
 	{
+		AndroidPlugin.Core.share (msg, subject, title, shareURL);
 	}
 
 	public void saveImageInAlbum (string path, GameObject target, string callback)
@@ -442,10 +465,12 @@ public class PluginScript : MonoBehaviour
 
 	public void cancelAllNotifications ()
 	{
+		AndroidPlugin.Alerts.clear ();
 	}
 
 	public void notify (int seconds, string msg)
 	{
+		AndroidPlugin.Alerts.add (AndroidPlugin.Alerts.currentTimeMillis () + seconds * 1000L, "", msg, "");
 	}
 
 	public void notifyRepeat (int seconds, string msg, CalendarUnit unit)
