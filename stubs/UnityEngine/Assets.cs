@@ -72,6 +72,19 @@ namespace UnityEngine
         public float GetFloat(string name) { float v; return values.TryGetValue(name, out v) ? v : 0f; }
     }
 
+    /// <summary>Draws an object with its material; here the material is data only.</summary>
+    public class Renderer : Component
+    {
+        Material _material;
+        public Material material
+        {
+            get { if (_material == null) _material = new Material((Shader)null); return _material; }
+            set { _material = value; }
+        }
+    }
+
+    public sealed class MeshRenderer : Renderer { }
+
     public sealed class RuntimeAnimatorController : Object { }
 
     /// <summary>A blank sound: it has a length and nothing to hear.</summary>

@@ -156,6 +156,17 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A 2D hit area, as data: no physics runs.</summary>
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset;
+    }
+
+    public sealed class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+    }
+
     /// <summary>An orthographic camera: screen pixels to world units and back.</summary>
     public sealed class Camera : Behaviour
     {
