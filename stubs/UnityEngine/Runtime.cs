@@ -199,3 +199,11 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int index) { StandIn.RequestScene(StandIn.SceneName(index)); }
     }
 }
+
+namespace UnityEngine
+{
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
+    }
+}
