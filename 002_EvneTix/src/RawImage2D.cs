@@ -8,8 +8,9 @@ public class RawImage2D : RawImage
 {
 	protected RectTransform _rectT;
 
-	protected virtual void Awake()
+	protected override void Awake()
 	{
+		base.Awake();
 		_rectT = GetComponent<RectTransform>();
 	}
 

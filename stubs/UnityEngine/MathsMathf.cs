@@ -6,6 +6,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) { return Math.Abs(f); }
+        /// <summary>1 when f is zero or positive, -1 otherwise (as Unity).</summary>
+        public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
         public static float Clamp(float value, float min, float max)
         {

@@ -16,6 +16,12 @@ namespace UnityEngine.UI
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 
+        /// <summary>The graphic's RectTransform (a UI object's Transform becomes one, as in Unity).</summary>
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform ?? gameObject.AddComponent<RectTransform>(); }
+        }
+
         /// <summary>The material set on the graphic, else the default UI material (as in Unity, never null).</summary>
         public virtual Material material
         {

@@ -26,6 +26,9 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
+
+        /// <summary>Width the text needs on one line. No font metrics here: each character is taken as half the font size wide.</summary>
+        public virtual float preferredWidth { get { return text.Length * fontSize * 0.5f; } }
     }
 
     public class Image : MaskableGraphic
