@@ -51,6 +51,9 @@ public class EvneTixManager : MonoBehaviour {
             CheckPaySuccess(args.Message);
         };
 
+        //广告SDK: VideoReward shows its rewarded videos
+        channelAdsClient = new EvneTix.ChannelAds.Common.ChannelAdsClient();
+        channelAdsClient.LoadChannelAds();
     }
 
     

@@ -403,11 +403,11 @@ public class GameUI : GameStage {
 	private void winGame() {
 		PluginScript.Instance.track("game/win/" + GameManager.currentDay.ToString("D3") + "/" + GameManager.gameStars);
 		
-		PrefManager.Instance.maxPlayedDay = GameManager.currentDay + 1;
+		PrefManager.Instance.maxPlayedDay = Mathf.Max(PrefManager.Instance.maxPlayedDay, GameManager.currentDay + 1);
 		
 		int stars = MoneyCounter.Instance.getStars();
-		// A won day with 0 stars is saved as 1.
-		PrefManager.Instance.daysMaxStars[GameManager.currentDay] = stars == 0 ? 1 : stars;
+		// A won day with 0 stars is saved as 1; the best result is kept.
+		PrefManager.Instance.daysMaxStars[GameManager.currentDay] = Mathf.Max(PrefManager.Instance.daysMaxStars[GameManager.currentDay], stars == 0 ? 1 : stars);
 		
 		visible = false;
 		
