@@ -1,11 +1,6 @@
-// Stand-in for Unity's UnityEngine.Advertisements, written for this project: only the result of a
-// shown video, which the game's rewarded-video callbacks take.
+// Stand-in for the Unity engine (the host), written for this project: the result of a shown video ad,
+// as Unity's Advertisements package names it.
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult
-    {
-        Failed,
-        Skipped,
-        Finished
-    }
+    public enum ShowResult { Failed, Skipped, Finished }
 }
