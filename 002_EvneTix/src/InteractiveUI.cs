@@ -14,6 +14,11 @@ public class InteractiveUI : MonoBehaviour
 		_collider = GetComponent<BoxCollider2D>();
 	}
 
+	public bool activated
+	{
+		get { return _activated; }
+	}
+
 	public virtual bool visible
 	{
 		get { return gameObject.activeSelf; }

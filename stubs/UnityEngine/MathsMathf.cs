@@ -64,6 +64,7 @@ namespace UnityEngine
 
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 
         /// <summary>Nearest integer; halves go to the even one (2.5 gives 2), as in Unity.</summary>
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
