@@ -57,8 +57,16 @@ namespace UnityEngine
             foreach (GameObject go in gameObjects.ToArray())
                 if (go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
             activeScene = name;
-            build();
+            // As Unity loads a scene: every object and field is in place before the first Awake.
+            int first = gameObjects.Count;
+            building = true;
+            try { build(); }
+            finally { building = false; }
+            foreach (GameObject go in gameObjects.Skip(first).ToArray())
+                if (go.transform.parent == null) Refresh(go);
         }
+
+        static bool building;
 
         internal static void RequestScene(string name) { pendingScene = name; }
 
@@ -190,7 +198,7 @@ namespace UnityEngine
         /// <summary>Brings the life cycle of an object's tree in line with its activation.</summary>
         internal static void Refresh(GameObject go)
         {
-            if (!go.registered || go.destroyed) return;
+            if (!go.registered || go.destroyed || building) return;
             bool now = go.activeInHierarchy;
             if (now != go.wasActive)
             {
