@@ -96,9 +96,9 @@ namespace Host
         public static string Show()
         {
             var s = new StringBuilder();
-            foreach (GameStage stage in Object.FindObjectsOfType<GameStage>()) s.AppendLine("stage " + Path(stage.transform));
-            foreach (PopupPanel popup in Object.FindObjectsOfType<PopupPanel>()) s.AppendLine("popup " + Path(popup.transform));
-            foreach (Text text in Object.FindObjectsOfType<Text>())
+            foreach (GameStage stage in UnityEngine.Object.FindObjectsOfType<GameStage>()) s.AppendLine("stage " + Path(stage.transform));
+            foreach (PopupPanel popup in UnityEngine.Object.FindObjectsOfType<PopupPanel>()) s.AppendLine("popup " + Path(popup.transform));
+            foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
                 if (text.enabled && !string.IsNullOrEmpty(text.text)) s.AppendLine(Path(text.transform) + ": " + text.text);
             return s.ToString().TrimEnd();
         }

@@ -61,6 +61,7 @@ namespace UnityEngine
                 return rect;
             }
             var c = (Component)Activator.CreateInstance(type, true);
+            StandIn.FillSerialized(c, 0);
             c._gameObject = this;
             components.Add(c);
             if (c is MonoBehaviour mb) StandIn.Added(mb);

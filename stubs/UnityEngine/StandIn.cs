@@ -385,6 +385,43 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToArray()) if (co.owner == owner) StopCoroutine(owner, co);
         }
 
+        // ---- serialization ----
+
+        /// <summary>
+        /// As Unity's serializer leaves them: a script's serialized strings, lists, arrays and
+        /// serializable classes are never null.
+        /// </summary>
+        internal static void FillSerialized(object target, int depth)
+        {
+            if (depth > 7) return;
+            for (Type t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(target) != null) continue;
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    object value = Empty(f.FieldType, depth);
+                    if (value != null) f.SetValue(target, value);
+                }
+            }
+        }
+
+        static object Empty(Type type, int depth)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray && type.GetArrayRank() == 1) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type.IsClass && !type.IsAbstract && type.IsSerializable && !typeof(Object).IsAssignableFrom(type)
+                && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null
+                && type.Namespace?.StartsWith("System") != true)
+            {
+                object value = Activator.CreateInstance(type);
+                FillSerialized(value, depth + 1);
+                return value;
+            }
+            return null;
+        }
+
         // ---- Instantiate ----
 
         internal static Object Clone(Object original, Transform parent)
