@@ -58,6 +58,12 @@ namespace Host
 
         public static AudioClip Sound(string name) { return Resources.Load<AudioClip>("Sounds/" + name); }
 
+        /// <summary>A saved value of PrefManager, as the inspector points a script field at it.</summary>
+        static T Pref<T>(string field) where T : ScriptFieldRoot, new()
+        {
+            return new T { isSingleton = true, singletonTy = "PrefManager", singletonInstance = "Instance", singletonField = field };
+        }
+
         /// <summary>A screen-sized canvas.</summary>
         public static Transform Canvas(string name)
         {
@@ -72,8 +78,8 @@ namespace Host
         }
 
         /// <summary>
-        /// What every scene of the menus and the game holds: the UI camera, the managers, the
-        /// sounds, and under the canvas the background, title bar and the two faders.
+        /// What every scene of the menus and the game holds: the UI camera, the managers, the saved
+        /// progress, the sounds, and under the canvas the background, title bar and the two faders.
         /// </summary>
         public static Transform Common()
         {
@@ -83,10 +89,17 @@ namespace Host
 
             GameObject managers = Node("Managers", null);
             managers.AddComponent<GameManager>();
-            managers.AddComponent<PrefManager>();
             managers.AddComponent<ItemsManager>();
             managers.AddComponent<AchievementsManager>();
             managers.AddComponent<VideoReward>();
+
+            // The saved progress, its cloud copy and the quest rewards paid into it, kept across scenes.
+            GameObject prefs = Node("Prefs", null);
+            prefs.AddComponent<PrefManager>();
+            var cloud = prefs.AddComponent<Cloud>();
+            cloud.preferencesInt.Add(new Cloud.PlayerPreferenceIntData { pref = Pref<ScriptFieldPlayerPreference>("maxDay"), solve = Cloud.PlayerPreferenceIntData.resolver.resolveLarger });
+            cloud.preferencesTransactions.Add(new Cloud.PlayerPreferenceTransactionData { pref = Pref<ScriptFieldPlayerPreferenceTransaction>("money") });
+            prefs.AddComponent<Quest>().recompenseB.Add(new Quest.B { pref = Pref<ScriptFieldPlayerPreferenceTransaction>("money") });
 
             var sounds = Node("Sounds", null).AddComponent<SoundManager>();
             foreach (System.Reflection.FieldInfo f in typeof(SoundManager).GetFields())
@@ -116,7 +129,7 @@ namespace Host
 
         /// <summary>
         /// The loading screen, and the platform objects that live on through every scene: the
-        /// plug-in with its event handler, the cloud save, notifications, ads.
+        /// plug-in with its event handler, notifications, ads.
         /// </summary>
         static void Intro()
         {
@@ -134,7 +147,6 @@ namespace Host
             script.listAchievements = new List<PluginProps.Achievement>();
             foreach (string id in new[] { "fast", "fastService", "green", "happy", "threeStars", "noob", "social", "share", "newsLetter", "moreGames", "betterTaste", "yummy", "superYummy" })
                 script.listAchievements.Add(new PluginProps.Achievement { idIOS = id, idAndroid = "android_" + id, name = id });
-            plugin.AddComponent<Cloud>();
             plugin.AddComponent<UnityAdsManager>();
             var notifications = plugin.AddComponent<LocalNotif>();
             notifications.Android = true;

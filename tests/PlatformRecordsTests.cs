@@ -18,18 +18,18 @@ public class PlatformRecordsTests
         public string Base64() { return Convert.ToBase64String(stream.ToArray()); }
     }
 
-    internal static Packer Quest(string id, GameServices.Quests.Quest.State state, GameServices.Quests.Milestone.State milestone)
+    internal static Packer Quest(string id, GameServices.Quests.Quest.State state, GameServices.Quests.Milestone.State milestone, byte[] reward)
     {
         return new Packer().Str(id).Str("Bake").Str("Bake 10 cupcakes").Int(1).Int((int)state).Bool(false)
             .Long(1000).Long(0x1_0000_0000L + 5).Long(-1)
-            .Str("m1").Str("evt_bake").Int((int)milestone).Long(10).Long(10).Bytes(new byte[] { 7, 8 });
+            .Str("m1").Str("evt_bake").Int((int)milestone).Long(10).Long(10).Bytes(reward);
     }
 
     [Fact]
     public void QuestWithItsMilestoneIsDecoded()
     {
         var q = new RawStreamReader(Quest("q1", GameServices.Quests.Quest.State.STATE_COMPLETED,
-            GameServices.Quests.Milestone.State.STATE_COMPLETED_NOT_CLAIMED).Base64()).ReadQuest();
+            GameServices.Quests.Milestone.State.STATE_COMPLETED_NOT_CLAIMED, new byte[] { 7, 8 }).Base64()).ReadQuest();
         Assert.Equal("q1", q.id);
         Assert.Equal("Bake 10 cupcakes", q.description);
         Assert.Equal(GameServices.Quests.Quest.State.STATE_COMPLETED, q.state);

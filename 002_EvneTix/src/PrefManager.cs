@@ -27,8 +27,16 @@ public class PrefManager : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// One instance is kept across scenes, so every value has one cached copy that all readers see.
+	/// </summary>
 	void Awake () {
-		if (_instance == null) _instance = this;
+		if (_instance != null && _instance != this) {
+			Destroy (this);
+			return;
+		}
+		_instance = this;
+		if (transform.parent == null) DontDestroyOnLoad (this);
 	}
 
 	public int totalMoney {
