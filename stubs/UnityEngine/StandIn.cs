@@ -57,8 +57,16 @@ namespace UnityEngine
             foreach (GameObject go in gameObjects.ToArray())
                 if (go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
             activeScene = name;
-            build();
+            // As Unity loads a scene: every object and field is in place before the first Awake.
+            int first = gameObjects.Count;
+            building = true;
+            try { build(); }
+            finally { building = false; }
+            foreach (GameObject go in gameObjects.Skip(first).ToArray())
+                if (go.transform.parent == null) Refresh(go);
         }
+
+        static bool building;
 
         internal static void RequestScene(string name) { pendingScene = name; }
 
@@ -190,7 +198,7 @@ namespace UnityEngine
         /// <summary>Brings the life cycle of an object's tree in line with its activation.</summary>
         internal static void Refresh(GameObject go)
         {
-            if (!go.registered || go.destroyed) return;
+            if (!go.registered || go.destroyed || building) return;
             bool now = go.activeInHierarchy;
             if (now != go.wasActive)
             {
@@ -375,6 +383,43 @@ namespace UnityEngine
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines.ToArray()) if (co.owner == owner) StopCoroutine(owner, co);
+        }
+
+        // ---- serialization ----
+
+        /// <summary>
+        /// As Unity's serializer leaves them: a script's serialized strings, lists, arrays and
+        /// serializable classes are never null.
+        /// </summary>
+        internal static void FillSerialized(object target, int depth)
+        {
+            if (depth > 7) return;
+            for (Type t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(target) != null) continue;
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    object value = Empty(f.FieldType, depth);
+                    if (value != null) f.SetValue(target, value);
+                }
+            }
+        }
+
+        static object Empty(Type type, int depth)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray && type.GetArrayRank() == 1) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type.IsClass && !type.IsAbstract && type.IsSerializable && !typeof(Object).IsAssignableFrom(type)
+                && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null
+                && type.Namespace?.StartsWith("System") != true)
+            {
+                object value = Activator.CreateInstance(type);
+                FillSerialized(value, depth + 1);
+                return value;
+            }
+            return null;
         }
 
         // ---- Instantiate ----
