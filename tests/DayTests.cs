@@ -67,7 +67,85 @@ public class DayTests
 
         Assert.Empty(StandIn.errors);
         Assert.True(BadJobUI.Instance.visible);
-        Assert.False(GameUI.Instance.noCustomerOut);
         Assert.Equal(0, PrefManager.Instance.totalMoney);
+    }
+
+    static List<Item.Type> Types(string names)
+    {
+        return names.Length == 0 ? new List<Item.Type>() : new List<string>(names.Split(',')).ConvertAll(n => (Item.Type)Enum.Parse(typeof(Item.Type), n));
+    }
+
+    /// <summary>The cupcake made of these items dropped on the order of slot 1.</summary>
+    static void Serve(string items)
+    {
+        foreach (Item.Type type in Types(items)) Assert.Equal("ok", Drag("Counter/" + type, "Crafting"));
+        Assert.Equal("ok", Drag("Crafting/Cupcake", "Slot1/Order"));
+    }
+
+    [Theory]
+    [InlineData("", null, "Topping01", 8)]
+    [InlineData("Frosting01", "Base01,Cake01", "Base01,Frosting01", 6)]
+    [InlineData("Base01,Cake01,Topping01", "Base01,Cake01,Frosting01,Topping01", "Base01,Cake01,Topping01", 13)]
+    public void CupcakeServesAnOrderOnlyWhenItFitsTheOrdersKind(string asked, string wrong, string right, int price)
+    {
+        StartDay(1);
+        Order order = OrderManager.Instance.orders[1];
+        order.setOrder(Types(asked));
+        BuddyManager.Instance.buddies[1].goIn();
+        Program.Execute("wait 2");
+
+        if (wrong != null)
+        {
+            Serve(wrong);
+            Assert.True(order.activated);
+            Assert.Equal(Types(wrong), CraftingCake.Instance.cupcake.types);
+            Assert.Equal("ok", Drag("Crafting/Cupcake", "Trash"));
+        }
+        Serve(right);
+
+        Assert.False(order.activated);
+        Assert.True(order.result.validate.activeSelf);
+        Assert.Equal(price, GameManager.gameMoney);
+        Assert.Empty(CraftingCake.Instance.cupcake.types);
+    }
+
+    [Fact]
+    public void OrderOutOfTimeSendsItsCustomerAwayUnserved()
+    {
+        StartDay(1);
+        Order order = OrderManager.Instance.orders[0];
+        for (int s = 0; s < 10 && !order.activated; s++) Program.Execute("wait 0.5");
+        for (int s = 0; s < 80 && order.timer.isRunning(); s++) Program.Execute("wait 0.5");
+        Assert.Equal("ok", Drag("Counter/Base01", "Crafting"));
+        Assert.Equal("ok", Drag("Crafting/Cupcake", "Slot0/Order"));
+
+        Assert.True(order.result.unvalidate.activeSelf);
+        Assert.False(GameUI.Instance.noCustomerOut);
+        Assert.Equal(0, GameManager.gameMoney);
+        Program.Execute("wait 3");
+        Assert.False(BuddyManager.Instance.buddies[0].visible);
+    }
+
+    [Fact]
+    public void TrainingPointsTheWayThenEndsWonWhenItsOrderIsServed()
+    {
+        StartDay(0);
+        Program.Execute("wait 2");
+        TutoArrow arrow = TutoManager.Instance.arrow;
+        Assert.Equal(ItemsManager.Instance.baseItems[(int)Item.Type.Base01].transform.position, arrow.position);
+
+        Assert.Equal("ok", Drag("Counter/Base01", "Crafting"));
+        Assert.Equal("ok", Drag("Crafting/Cupcake", "Slot0/Order"));
+        Program.Execute("wait 0.1");
+        Assert.Equal(DragSystemUI.Instance.trash.transform.position, arrow.position);
+        Assert.Equal("ok", Drag("Crafting/Cupcake", "Trash"));
+        foreach (string item in new[] { "Base01", "Cake01", "Frosting01", "Topping01" }) Assert.Equal("ok", Drag("Counter/" + item, "Crafting"));
+        Assert.Equal("ok", Drag("Crafting/Cupcake", "Slot0/Order"));
+        Program.Execute("wait 6");
+
+        Assert.Empty(StandIn.errors);
+        Assert.True(GoodJobUI.Instance.visible);
+        Assert.Equal(0, PrefManager.Instance.totalMoney);
+        Assert.Equal(1, PrefManager.Instance.maxPlayedDay);
     }
 }
