@@ -47,9 +47,12 @@ namespace Host
                     return "ok";
                 case "tap":
                     {
-                        GameObject target = Target(words[1]);
-                        if (target == null) return "no active object at " + words[1];
-                        PointerInput.Tap(target);
+                        // The path is the rest of the line: the game names objects with spaces ("Button Ok").
+                        string path = command.Trim().Substring(4).Trim();
+                        GameObject target = Target(path);
+                        if (target == null) return "no active object at " + path;
+                        // A finger stays down at least one frame, so code polling Input sees the press.
+                        PointerInput.Tap(target, StandIn.Step);
                         StandIn.Step();
                         return "ok";
                     }

@@ -12,10 +12,12 @@ public class RectTransform2D : MonoBehaviour
 		_rectT = GetComponent<RectTransform>();
 	}
 
+	// Read through GetComponent until Awake: a stage hidden from its own Awake lays its children out
+	// before they wake (LevelSelectorTest's containers).
 	public virtual float x
 	{
-		get { return _rectT.anchoredPosition.x; }
-		set { _rectT.anchoredPosition = new Vector2(value, _rectT.anchoredPosition.y); }
+		get { return (_rectT ?? GetComponent<RectTransform>()).anchoredPosition.x; }
+		set { RectTransform r = _rectT ?? GetComponent<RectTransform>(); r.anchoredPosition = new Vector2(value, r.anchoredPosition.y); }
 	}
 
 	public float width

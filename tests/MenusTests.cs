@@ -1,0 +1,87 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The menus jobs, played from the start as typed commands.</summary>
+public class MenusTests
+{
+    [Fact]
+    public void IntroLoadsThenContinueOpensTheHome()
+    {
+        Player.Launch();
+        Assert.Contains("IntroCanvas/Percent: 100%", Player.Do("wait 5", "show"));
+        Assert.Contains("stage UICanvas/Home", Player.Do("tap IntroCanvas/Continue", "wait 2", "show"));
+    }
+
+    [Fact]
+    public void HomeIntroEndsByItselfThenBackExitsThroughThePaymentChannel()
+    {
+        Player.Launch();
+        Player.Do("wait 5", "key escape", "wait 8", "tap UICanvas/Home/Options/Button Settings", "wait 3");
+        Assert.Contains("stage UICanvas/Settings", Player.Do("show"));
+        Player.Do("tap UICanvas/Settings/Canvas/Button Back", "wait 3", "key escape");
+        Assert.Contains(JavaStandIns.Calls, c => c.Contains("ChannelControl.OnExit"));
+        Assert.True(StandIn.quitRequested);
+    }
+
+    [Fact]
+    public void FirstPlayGoesStraightToTrainingDay()
+    {
+        Player.Launch();
+        Player.ToHome();
+        Player.Do("tap UICanvas/Home/Button Play", "wait 3");
+        Assert.Equal("Game", StandIn.activeScene);
+        Assert.Equal(0, GameManager.currentDay);
+    }
+
+    [Fact]
+    public void LevelSelectorOpensDaysUpToTheBestReachedWithTheirStars()
+    {
+        Player.Launch();
+        Player.ToHome();
+        PrefManager.Instance.maxPlayedDay = 2;
+        PrefManager.Instance.daysMaxStars[1] = 2;
+        string shown = Player.Do("tap UICanvas/Home/Button Play", "wait 3", "show");
+        Assert.Contains("stage UICanvas/LevelSelector", shown);
+        const string day = "UICanvas/LevelSelector/Container 0/Day ";
+        Assert.NotNull(Program.Target(day + "1/Star 2"));
+        Assert.Null(Program.Target(day + "1/Star 3"));
+
+        Player.Do("tap " + day + "3", "wait 3");
+        Assert.Equal("Menus", StandIn.activeScene);
+        Player.Do("tap " + day + "1", "wait 3");
+        Assert.Equal("Game", StandIn.activeScene);
+        Assert.Equal(1, GameManager.currentDay);
+    }
+
+    [Fact]
+    public void SettingsTogglesAreSavedAndKeptAfterARestart()
+    {
+        Player.Launch();
+        Player.ToHome();
+        Player.Do("tap UICanvas/Home/Options/Button Settings", "wait 3", "tap UICanvas/Settings/Canvas/Button Music", "tap UICanvas/Settings/Canvas/Button Sound");
+        Assert.False(PrefManager.musicEnabled);
+        Assert.Contains("stage UICanvas/Home", Player.Do("key escape", "wait 3", "show"));
+
+        Player.Launch(freshSave: false);
+        Player.ToHome();
+        Assert.False(PrefManager.musicEnabled);
+        Assert.False(PrefManager.soundEnabled);
+    }
+
+    [Fact]
+    public void ProgressIsKeptAcrossARestart()
+    {
+        Player.Launch();
+        Player.ToHome();
+        PrefManager.Instance.maxPlayedDay = 16;
+        PrefManager.Instance.totalMoney = 250;
+        Player.Do("quit");
+
+        Player.Launch(freshSave: false);
+        Player.ToHome();
+        Assert.Equal(250, PrefManager.Instance.totalMoney);
+        Assert.Contains("Container 1/Day 1/Label: 16", Player.Do("tap UICanvas/Home/Button Play", "wait 3", "show"));
+    }
+}

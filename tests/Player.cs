@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A player at the start: a fresh save folder, then typed commands as on the host's input.</summary>
+static class Player
+{
+    public static void Launch(bool freshSave = true)
+    {
+        if (freshSave)
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("cupcakes").FullName);
+        Program.Start();
+    }
+
+    /// <summary>Runs the commands; returns what the last one printed.</summary>
+    public static string Do(params string[] commands)
+    {
+        string result = "";
+        foreach (string c in commands)
+        {
+            result = Program.Execute(c);
+            Assert.False(result.StartsWith("no active object"), c + ": " + result);
+        }
+        Assert.Empty(StandIn.errors);
+        return result;
+    }
+
+    /// <summary>From the launch to the home, its intro skipped.</summary>
+    public static string ToHome()
+    {
+        return Do("wait 5", "key escape", "wait 3", "tap UICanvas/Home", "wait 2", "show");
+    }
+}
