@@ -34,6 +34,7 @@ public class PlatformCallbacksTests
         Send("GameServices_onStateLoaded", new PlatformRecordsTests.Packer().Int(0).Int(0).Bytes(cloud));
 
         Assert.Equal(5, PrefManager.Instance.maxPlayedDay);
+        Program.Execute("wait 0.1");
         PlayerPrefs.Reload();
         Assert.Equal(5, PlayerPrefs.GetInt("maxPlayedDay"));
     }
