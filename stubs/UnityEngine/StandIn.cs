@@ -129,11 +129,12 @@ namespace UnityEngine
 
         static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb._enabled && mb.gameObject.wasActive; }
 
-        /// <summary>The app goes to background (true) or comes back (false).</summary>
+        /// <summary>The app goes to background (true) or comes back (false); PlayerPrefs are saved on the way out, as on Android.</summary>
         public static void Pause(bool paused)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (!mb.destroyed && mb.gameObject.wasActive) Message(mb, "OnApplicationPause", paused);
+            if (paused) PlayerPrefs.Save();
         }
 
         internal static void Quit()
@@ -142,6 +143,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (!mb.destroyed && mb.gameObject.wasActive) Call(mb, "OnApplicationQuit");
             quitRequested = true;
+            PlayerPrefs.Save();
             Quitting?.Invoke();
         }
 
