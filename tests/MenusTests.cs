@@ -85,3 +85,25 @@ public class MenusTests
         Assert.Contains("Container 1/Day 1/Label: 16", Player.Do("tap UICanvas/Home/Button Play", "wait 3", "show"));
     }
 }
+
+public class ShopTests
+{
+    [Fact(Skip = "the shop lives in the Game scene: needs GameUI (issue 6) and Scenes.Shop(canvas) in Scenes.Game.cs")]
+    public void UpgradeWithCoinsCoinsForAVideoAndUnpaidCoinsPack()
+    {
+        Player.Launch();
+        Player.ToHome();
+        PrefManager.Instance.maxPlayedDay = 2;
+        PrefManager.Instance.totalMoney = 70;
+        PrefManager.Instance.setItemLevel(0, 0);
+        PrefManager.Instance.shopTutoPassed.val = true;
+        Player.Do("tap UICanvas/Home/Button Play", "wait 3", "tap UICanvas/LevelSelector/Button Shop", "wait 4");
+        Assert.Contains("UICanvas/Shop/Credit/Value: 20", Player.Do("tap UICanvas/Shop/Items/Base01", "wait 2", "show"));
+        Assert.Equal(1, PrefManager.Instance.getItemLevel(0));
+        Player.Do("tap UICanvas/Shop/Items/Base01", "wait 2", "tap UICanvas/Shop/Ads Popup/Popup/Button Yes", "wait 2");
+        Assert.Equal(120, PrefManager.Instance.totalMoney);
+        Player.Do("tap UICanvas/Shop/Credit/Button Ok(Clone)", "wait 2");
+        Assert.Contains(JavaStandIns.Calls, c => c.EndsWith("onPurchaseFailed(101)"));
+        Assert.Equal(120, PrefManager.Instance.totalMoney);
+    }
+}

@@ -93,6 +93,8 @@ public class ShopUI : GameStage {
 
 		addMoneyBtn.GetComponent<RectTransform> ().localScale = new Vector3(1.5f, 1.5f, 1.5f);
 		addMoneyBtn.GetComponent<MenuButton2D>().type = MenuButton2D.Types.Buy;
+		// Among the stage's buttons, so that it takes taps while the shop does.
+		buttons = new System.Collections.Generic.List<MenuButton2D>(buttons) { addMoneyBtn.GetComponent<MenuButton2D>() }.ToArray();
 	}
 	
 	override public void hide(bool toFront = false) {
@@ -141,6 +143,10 @@ public class ShopUI : GameStage {
 		case MenuButton2D.Types.Yes:
 			PluginScript.Instance.track ("shop/unityAds/yes");
 			print ("1111111。。。");
+			UnityAdsManager.Instance.onFinish += onAdsFinish;
+			UnityAdsManager.Instance.onFail += onAdsCancel;
+			UnityAdsManager.Instance.onSkip += onAdsCancel;
+			VideoReward.Instance.Show(UnityAdsManager.Instance.UnityAdsResult);
 			break;
 		case MenuButton2D.Types.No:
 			PluginScript.Instance.track ("shop/unityAds/no");
