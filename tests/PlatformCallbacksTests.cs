@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Reflection;
 using AndroidPlugin;
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -11,11 +9,8 @@ public class PlatformCallbacksTests
 {
     static void StartAtMenus()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory().FullName);
-        Program.Start();
-        Program.Execute("wait 4");
-        Program.Execute("tap IntroCanvas/Continue");
-        Program.Execute("wait 1");
+        Player.Launch();
+        Player.Do("wait 4", "tap IntroCanvas/Continue", "wait 1");
     }
 
     static void Send(string message, PlatformRecordsTests.Packer payload)
@@ -34,7 +29,7 @@ public class PlatformCallbacksTests
         Send("GameServices_onStateLoaded", new PlatformRecordsTests.Packer().Int(0).Int(0).Bytes(cloud));
 
         Assert.Equal(5, PrefManager.Instance.maxPlayedDay);
-        Program.Execute("wait 0.1");
+        Player.Do("wait 0.1");
         PlayerPrefs.Reload();
         Assert.Equal(5, PlayerPrefs.GetInt("maxPlayedDay"));
     }
