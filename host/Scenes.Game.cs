@@ -20,21 +20,13 @@ namespace Host
             GoodJobStage(canvas);
             BadJobStage(canvas);
             NewItemStage(canvas);
+            Shop(canvas);
             var endGame = DayStage<EndGameUI>("EndGameUI", canvas);
-            endGame.buttons = new[] { Button("Home", endGame.transform, MenuButton2D.Types.Home) };
+            endGame.buttons = new[] { Button("Button Home", endGame.transform, MenuButton2D.Types.Home) };
             endGame.gameObject.SetActive(true);
         }
 
         // ---- building blocks of the Game scene ----
-
-        /// <summary>A tween that waits to be played.</summary>
-        static T Tween<T>(GameObject go, float duration) where T : TweenUI
-        {
-            var tween = go.AddComponent<T>();
-            tween.playOnAwake = false;
-            tween.duration = duration;
-            return tween;
-        }
 
         /// <summary>A scale tween popping the object from nothing to full size.</summary>
         static TweenScaleUI Pop(GameObject go, float duration)
@@ -70,25 +62,6 @@ namespace Host
             return stage;
         }
 
-        static T Popup<T>(string name, Transform parent, params MenuButton2D.Types[] buttons) where T : PopupPanel
-        {
-            GameObject go = Node(name, parent);
-            var popup = go.AddComponent<T>();
-            popup.background = go.AddComponent<Image>();
-            popup.tweenColor = Tween<TweenColorUI>(go, 0.3f);
-            popup.buttons = System.Array.ConvertAll(buttons, t => Button(t.ToString(), go.transform, t));
-            return popup;
-        }
-
-        static AdsPopup AdsPopup(string name, Transform parent, params MenuButton2D.Types[] buttons)
-        {
-            var popup = Popup<AdsPopup>(name, parent, buttons);
-            popup.position = Tween<TweenPositionUI>(popup.gameObject, 0.3f);
-            popup.title = Label("Title", popup.transform);
-            popup.label = Label("Label", popup.transform);
-            return popup;
-        }
-
         /// <summary>A cupcake: one item child per type, shown when the cupcake has it.</summary>
         static Cupcake Cupcake(string name, Transform parent)
         {
@@ -117,7 +90,7 @@ namespace Host
             GameObject root = Node("GameUI", canvas);
             root.SetActive(false);
             var game = root.AddComponent<GameUI>();
-            game.buttons = new[] { Button("Pause", root.transform, MenuButton2D.Types.Pause) };
+            game.buttons = new[] { Button("Button Pause", root.transform, MenuButton2D.Types.Pause) };
 
             var message = Add<DayMessage>("DayMessage", root.transform);
             message.tweenIn = Animation(Node("In", message.transform), 0.5f);
@@ -242,11 +215,11 @@ namespace Host
             Transform t = pause.transform;
             pause.buttons = new[]
             {
-                Button("Continue", t, MenuButton2D.Types.Continue),
-                Button("Music", t, MenuButton2D.Types.Music),
-                Button("Sound", t, MenuButton2D.Types.Sound),
-                Button("Retry", t, MenuButton2D.Types.Retry),
-                Button("Home", t, MenuButton2D.Types.Home),
+                Button("Button Continue", t, MenuButton2D.Types.Continue),
+                Button("Button Music", t, MenuButton2D.Types.Music),
+                Button("Button Sound", t, MenuButton2D.Types.Sound),
+                Button("Button Retry", t, MenuButton2D.Types.Retry),
+                Button("Button Home", t, MenuButton2D.Types.Home),
             };
             pause.dayLabel = Label("Day", t);
             pause.musicIcon = pause.buttons[1].image;
@@ -286,18 +259,19 @@ namespace Host
 
             MenuButton2D continueAds = Button("Button Continue Ads", t, MenuButton2D.Types.ContinueAds);
             goodJob.popAdsBtn = Pop(continueAds.gameObject, 0.3f);
-            goodJob.shopBtn = Button("Shop", t, MenuButton2D.Types.Shop);
+            goodJob.shopBtn = Button("Button Shop", t, MenuButton2D.Types.Shop);
             goodJob.popShopAlert = Pop(Node("Alert", goodJob.shopBtn.transform), 0.3f);
-            goodJob.buttons = new[] { Button("Home", t, MenuButton2D.Types.Home), continueAds, Button("Continue", t, MenuButton2D.Types.Continue), goodJob.shopBtn };
+            goodJob.buttons = new[] { Button("Button Home", t, MenuButton2D.Types.Home), continueAds, Button("Button Continue", t, MenuButton2D.Types.Continue), goodJob.shopBtn };
             goodJob.buttonsAnim = new[] { goodJob.buttons[0], goodJob.shopBtn, goodJob.buttons[2] }.Select(b => Tween<TweenPositionUI>(b.gameObject, 0.3f)).ToArray();
 
             goodJob.arrow = Add<TutoArrow>("Arrow", t);
             goodJob.arrow.tweenAlpha = Tween<TweenAlphaUI>(goodJob.arrow.gameObject, 0.3f);
             goodJob.arrow.gameObject.SetActive(false);
 
-            goodJob.ask4Rate = Popup<Ask4RatePopup>("Ask4Rate", t, MenuButton2D.Types.Yes, MenuButton2D.Types.No, MenuButton2D.Types.NoAsk);
-            goodJob.ask4Rate.position = Tween<TweenPositionUI>(goodJob.ask4Rate.gameObject, 0.3f);
-            goodJob.ask4Rate.label = Label("Label", goodJob.ask4Rate.transform);
+            goodJob.ask4Rate = Popup<Ask4RatePopup>("Ask4Rate", t, out Transform box);
+            goodJob.ask4Rate.buttons = new[] { Button("Button Yes", box, MenuButton2D.Types.Yes), Button("Button No", box, MenuButton2D.Types.No), Button("Button NoAsk", box, MenuButton2D.Types.NoAsk) };
+            goodJob.ask4Rate.position = Tween<TweenPositionUI>(box.gameObject, 0.3f);
+            goodJob.ask4Rate.label = Label("Message", box);
             goodJob.ask4Rate.check = Node("Check", goodJob.ask4Rate.buttons[2].transform);
             goodJob.adsPopup = AdsPopup("AdsPopup", t, MenuButton2D.Types.YesAds, MenuButton2D.Types.NoAds);
             goodJob.adsFailPopup = AdsPopup("AdsFailPopup", t, MenuButton2D.Types.Ok);
@@ -309,8 +283,8 @@ namespace Host
             var badJob = DayStage<BadJobUI>("BadJobUI", canvas);
             Transform t = Node("UICanvas", badJob.transform).transform;
             MenuButton2D retryAds = Button("Button Retry Ads", t, MenuButton2D.Types.RetryAds);
-            MenuButton2D shop = Button("Shop", t, MenuButton2D.Types.Shop);
-            badJob.buttons = new[] { Button("Home", t, MenuButton2D.Types.Home), Button("Retry", t, MenuButton2D.Types.Retry), retryAds, shop };
+            MenuButton2D shop = Button("Button Shop", t, MenuButton2D.Types.Shop);
+            badJob.buttons = new[] { Button("Button Home", t, MenuButton2D.Types.Home), Button("Button Retry", t, MenuButton2D.Types.Retry), retryAds, shop };
             badJob.popAdsBtn = Pop(retryAds.gameObject, 0.3f);
             badJob.popShopAlert = Pop(Node("Alert", shop.transform), 0.3f);
             badJob.popup = AdsPopup("AdsPopup", t, MenuButton2D.Types.Yes, MenuButton2D.Types.No);
@@ -321,7 +295,7 @@ namespace Host
         static void NewItemStage(Transform canvas)
         {
             var newItem = DayStage<NewItemUI>("NewItemUI", canvas);
-            newItem.buttons = new[] { Button("Continue", newItem.transform, MenuButton2D.Types.Continue) };
+            newItem.buttons = new[] { Button("Button Continue", newItem.transform, MenuButton2D.Types.Continue) };
             newItem.itemSprite = Add<SpriteRenderer>("Item", newItem.transform);
             newItem.itemName = Label("Name", newItem.transform);
             newItem.filePath = "Items/";

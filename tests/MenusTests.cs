@@ -88,7 +88,7 @@ public class MenusTests
 
 public class ShopTests
 {
-    [Fact(Skip = "the shop lives in the Game scene: needs GameUI (issue 6) and Scenes.Shop(canvas) in Scenes.Game.cs")]
+    [Fact]
     public void UpgradeWithCoinsCoinsForAVideoAndUnpaidCoinsPack()
     {
         Player.Launch();
