@@ -70,9 +70,20 @@ namespace Host
             {
                 cupcake.items[i] = Add<Item>(((Item.Type)i).ToString(), cupcake.transform);
                 cupcake.items[i].type = (Item.Type)i;
+                Picture(cupcake.items[i].gameObject);
                 cupcake.items[i].gameObject.SetActive(false);
             }
             return cupcake;
+        }
+
+        /// <summary>
+        /// The picture of an item or sign, which has no art here: its name as a label, so that `show`
+        /// tells what an order asks for and what is on a cupcake.
+        /// </summary>
+        static GameObject Picture(GameObject go)
+        {
+            Label("Picture", go.transform, go.name);
+            return go;
         }
 
         static DraggableCupcake Draggable(Cupcake cupcake)
@@ -185,11 +196,11 @@ namespace Host
 
             order.content = Pop(Node("Content", go.transform), 0.3f);
             order.cupcake = Cupcake("Cupcake", order.content.transform);
-            order.joker = Node("Joker", order.content.transform);
-            order.question = Node("Question", order.content.transform);
+            order.joker = Picture(Node("Joker", order.content.transform));
+            order.question = Picture(Node("Question", order.content.transform));
             order.items = Add<OrderItems>("Items", order.content.transform);
             for (int i = 0; i < Item.TOTAL_ITEMS; i++)
-                order.items.items[i] = Node(((Item.Type)i).ToString(), order.items.transform);
+                order.items.items[i] = Picture(Node(((Item.Type)i).ToString(), order.items.transform));
 
             order.timer = Add<OrderTimer>("Timer", go.transform);
             order.timer.bar = order.timer.gameObject.AddComponent<Image>();
