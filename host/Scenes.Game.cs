@@ -270,10 +270,13 @@ namespace Host
 
             MenuButton2D continueAds = Button("Button Continue Ads", t, MenuButton2D.Types.ContinueAds);
             goodJob.popAdsBtn = Pop(continueAds.gameObject, 0.3f);
-            goodJob.shopBtn = Button("Button Shop", t, MenuButton2D.Types.Shop);
+            // The buttons slide in on holders that stay on when a button is hidden (no Continue
+            // after training), so the slide that ends the screen's entry always runs.
+            GameObject[] holders = { Node("Home", t), Node("Shop", t), Node("Continue", t) };
+            goodJob.shopBtn = Button("Button Shop", holders[1].transform, MenuButton2D.Types.Shop);
             goodJob.popShopAlert = Pop(Node("Alert", goodJob.shopBtn.transform), 0.3f);
-            goodJob.buttons = new[] { Button("Button Home", t, MenuButton2D.Types.Home), continueAds, Button("Button Continue", t, MenuButton2D.Types.Continue), goodJob.shopBtn };
-            goodJob.buttonsAnim = new[] { goodJob.buttons[0], goodJob.shopBtn, goodJob.buttons[2] }.Select(b => Tween<TweenPositionUI>(b.gameObject, 0.3f)).ToArray();
+            goodJob.buttons = new[] { Button("Button Home", holders[0].transform, MenuButton2D.Types.Home), continueAds, Button("Button Continue", holders[2].transform, MenuButton2D.Types.Continue), goodJob.shopBtn };
+            goodJob.buttonsAnim = holders.Select(h => Tween<TweenPositionUI>(h, 0.3f)).ToArray();
 
             goodJob.arrow = Add<TutoArrow>("Arrow", t);
             goodJob.arrow.tweenAlpha = Tween<TweenAlphaUI>(goodJob.arrow.gameObject, 0.3f);

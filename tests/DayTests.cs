@@ -22,13 +22,13 @@ public class DayTests
         Program.Execute("wait 3");
     }
 
-    static string Drag(string from, string to)
+    internal static string Drag(string from, string to)
     {
         return Program.Execute("drag " + Game + from + " " + Game + to);
     }
 
     /// <summary>Each order taking a cupcake gets one that fits: its items onto the crafting cake, the cake onto the order.</summary>
-    static void ServeOrders()
+    internal static void ServeOrders()
     {
         for (int i = 0; i < 3; i++)
         {
