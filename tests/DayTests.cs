@@ -40,34 +40,79 @@ public class DayTests
         }
     }
 
+    /// <summary>
+    /// A day won shows its results on GoodJobUI and keeps the best; the shop (its tutorial the first
+    /// time) returns to it; Continue leads to the next day, through the new item it unlocks.
+    /// </summary>
     [Fact]
-    public void DayServedToItsGoalIsWon()
+    public void WonDayShowsItsResultsThenShopAndContinueLeadToTheNextDaysNewItem()
     {
-        StartDay(1);
+        Player.ToDay(1);
         for (int s = 0; s < 80 && !GoodJobUI.Instance.visible; s++)
         {
             ServeOrders();
             Program.Execute("wait 1");
         }
-        Program.Execute("wait 2");
+        string shown = Player.Do("wait 5", "show");
 
-        Assert.Empty(StandIn.errors);
-        Assert.True(GoodJobUI.Instance.visible);
         Assert.True(GameManager.gameGain >= GameManager.goal);
+        const string results = "UICanvas/GoodJobUI/UICanvas/";
+        Assert.Contains(results + "Subtitle: Day 01 completed!", shown);
+        Assert.Contains(results + "Coins: " + GameManager.gameMoney, shown);
+        Assert.Contains(results + "Tips: " + GameManager.gameTips, shown);
+        Assert.Contains(results + "Total: " + GameManager.gameGain, shown);
         Assert.Equal(GameManager.gameGain, PrefManager.Instance.totalMoney);
         Assert.Equal(2, PrefManager.Instance.maxPlayedDay);
-        Assert.Equal(GameManager.gameGain.ToString(), GoodJobUI.Instance.moneyCounter.text);
+        Assert.Equal(MoneyCounter.Instance.getStars(), PrefManager.Instance.daysMaxStars[1]);
+        Assert.True(GoodJobUI.Instance.stars.stars[0].transform.localScale.x > 0);
+
+        Player.Do("tap " + results + "Shop/Button Shop", "wait 4", "tap UICanvas/Shop/Items/Base02", "wait 1", "tap UICanvas/Shop/Button Back", "wait 4");
+        Assert.True(PrefManager.Instance.shopTutoPassed.val);
+        Assert.Contains("stage UICanvas/GoodJobUI", Player.Do("show"));
+        Assert.Contains("UICanvas/NewItemUI/Name: Cream 1", Player.Do("tap " + results + "Continue/Button Continue", "wait 4", "show"));
+        Assert.Contains("UICanvas/GameUI/Goal/Label: 0/50", Player.Do("tap UICanvas/NewItemUI/Button Continue", "wait 5", "show"));
+        Assert.Equal(2, GameManager.currentDay);
+        Assert.True(GameUI.Instance.isRunning());
     }
 
+    /// <summary>A day chosen in the level selector shows the item it unlocks before it starts.</summary>
     [Fact]
-    public void DayWithNoOrderServedIsLost()
+    public void DayChosenInTheSelectorShowsTheItemItUnlocksFirst()
     {
-        StartDay(1);
-        Program.Execute("wait 70");
+        Assert.Contains("UICanvas/NewItemUI/Name: Cream 1", Player.ToDay(2));
+        Assert.Equal(0, PrefManager.Instance.getItemLevel(Item.Type.Cream01));
+        Assert.Contains("UICanvas/GameUI/Goal/Label: 0/50", Player.Do("tap UICanvas/NewItemUI/Button Continue", "wait 5", "show"));
+        Assert.True(GameUI.Instance.isRunning());
+    }
 
-        Assert.Empty(StandIn.errors);
-        Assert.True(BadJobUI.Instance.visible);
+    /// <summary>
+    /// A day lost shows BadJobUI: its shop returns to it, Retry plays the day again, a rewarded
+    /// video gives the day more time, Home goes back to the menus.
+    /// </summary>
+    [Fact]
+    public void LostDayOffersShopRetryExtraTimeForAVideoAndHome()
+    {
+        Player.ToDay(1);
+        PrefManager.Instance.shopTutoPassed.val = true;
+        Assert.Contains("stage UICanvas/BadJobUI", Player.Do("wait 70", "show"));
         Assert.Equal(0, PrefManager.Instance.totalMoney);
+        const string screen = "UICanvas/BadJobUI/UICanvas/";
+        Assert.Contains("stage UICanvas/Shop", Player.Do("tap " + screen + "Button Shop", "wait 4", "show"));
+        Assert.Contains("stage UICanvas/BadJobUI", Player.Do("key escape", "wait 4", "show"));
+
+        Assert.Contains("UICanvas/GameUI/Timer/Label: 0:5", Player.Do("tap " + screen + "Button Retry", "wait 10", "show"));
+        Assert.Contains("stage UICanvas/BadJobUI", Player.Do("wait 60", "show"));
+
+        // The game keeps its RetryAds button hidden and disabled; the popup it would open is opened here.
+        BadJobUI.Instance.popup.show();
+        Player.Do("wait 1", "tap " + screen + "AdsPopup/Popup/Button Yes", "wait 4");
+        Assert.Contains(JavaStandIns.Calls, c => c.Contains("ShowChannelAds"));
+        Assert.True(GameUI.Instance.isRunning());
+        Assert.Contains("UICanvas/GameUI/Timer/Label: 0:1", Player.Do("show"));
+        Assert.Contains("stage UICanvas/BadJobUI", Player.Do("wait 25", "show"));
+
+        Assert.Contains("stage UICanvas/Home", Player.Do("tap " + screen + "Button Home", "wait 4", "show"));
+        Assert.Equal("Menus", StandIn.activeScene);
     }
 
     static List<Item.Type> Types(string names)
@@ -147,5 +192,7 @@ public class DayTests
         Assert.True(GoodJobUI.Instance.visible);
         Assert.Equal(0, PrefManager.Instance.totalMoney);
         Assert.Equal(1, PrefManager.Instance.maxPlayedDay);
+        Assert.DoesNotContain("Button Continue", Player.Do("wait 4", "show"));
+        Assert.Contains("stage UICanvas/Home", Player.Do("tap UICanvas/GoodJobUI/UICanvas/Home/Button Home", "wait 4", "show"));
     }
 }

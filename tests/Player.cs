@@ -32,4 +32,13 @@ static class Player
     {
         return Do("wait 5", "key escape", "wait 3", "tap UICanvas/Home", "wait 2", "show");
     }
+
+    /// <summary>From the launch to a day chosen in the level selector, days open up to it.</summary>
+    public static string ToDay(int day)
+    {
+        Launch();
+        ToHome();
+        PrefManager.Instance.maxPlayedDay = day;
+        return Do("tap UICanvas/Home/Button Play", "wait 3", "tap UICanvas/LevelSelector/Container 0/Day " + day, "wait 5", "show");
+    }
 }
