@@ -43,7 +43,7 @@ namespace Host
             var button = Add<T>(name, parent);
             button.type = type;
             button.image = button.gameObject.AddComponent<Image>();
-            button.label = (Text2D)Label("Label", button.transform);
+            button.label = (Text2D)Label("Label", button.transform, type.ToString());
             return button;
         }
 

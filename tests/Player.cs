@@ -11,6 +11,8 @@ static class Player
     {
         if (freshSave)
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("cupcakes").FullName);
+        // A launch is a new process: the shop left from the level selector must not carry over.
+        LevelSelectorTest.gotoShop = false;
         Program.Start();
     }
 
