@@ -310,6 +310,7 @@ public class HomeUI : GameStage
             logo.playForward(0);
             pinup.setToStart();
             playBtn.setToStartState();
+            moreGamesBtn.setToStartState();
             refreshSocial();
             options.setToStartState();
             // The intro ends when the last option button's animation finishes; there must be at
@@ -324,6 +325,7 @@ public class HomeUI : GameStage
             horizontalBar.setToEnd();
             logo.setToEnd(1);
             playBtn.setToFinalState();
+            moreGamesBtn.setToFinalState();
             refreshSocial();
             options.setToFinalState();
             show(false);
@@ -345,6 +347,7 @@ public class HomeUI : GameStage
         logo.playForward(1);
         pinup.playForward();
         playBtn.animation.playForward();
+        moreGamesBtn.show();
         options.show();
     }
 
@@ -368,6 +371,7 @@ public class HomeUI : GameStage
         pinup.stop();
         pinup.setToEnd();
         playBtn.setToFinalState();
+        moreGamesBtn.setToFinalState();
         refreshSocial();
         options.setToFinalState();
 
