@@ -57,12 +57,6 @@ namespace UnityEngine
         private static Dictionary<string, Entry> values;
         private static string filePath;
 
-        /// <summary>The file the values are read from and saved to (data folder at load time).</summary>
-        public static string FilePath
-        {
-            get { lock (gate) { EnsureLoaded(); return filePath; } }
-        }
-
         public static int GetInt(string key)
         {
             return GetInt(key, 0);
@@ -136,15 +130,6 @@ namespace UnityEngine
                 EnsureLoaded();
                 if (key != null)
                     values.Remove(key);
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (gate)
-            {
-                EnsureLoaded();
-                values.Clear();
             }
         }
 
