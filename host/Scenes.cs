@@ -150,8 +150,12 @@ namespace Host
             plugin.AddComponent<UnityAdsManager>();
             var notifications = plugin.AddComponent<LocalNotif>();
             notifications.Android = true;
-            notifications.app_name = new TranslatedString();
-            notifications.notifs = new[] { new Notif { day = 1 }, new Notif { day = 3 } };
+            notifications.app_name = new TranslatedString { key = "app_name" };
+            notifications.notifs = new[]
+            {
+                new Notif { day = 1, text = new TranslatedString { key = "res_notif" } },
+                new Notif { day = 3, text = new TranslatedString { key = "res_notif" } }
+            };
 
             Transform canvas = Canvas("IntroCanvas");
             var intro = canvas.gameObject.AddComponent<DrarevioIntroScreen>();
