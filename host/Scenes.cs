@@ -38,18 +38,13 @@ namespace Host
             return label;
         }
 
-        public static T Button<T>(string name, Transform parent, MenuButton2D.Types type) where T : MenuButton2D
+        public static MenuButton2D Button(string name, Transform parent, MenuButton2D.Types type)
         {
-            var button = Add<T>(name, parent);
+            var button = Add<MenuButton2D>(name, parent);
             button.type = type;
             button.image = button.gameObject.AddComponent<Image>();
             button.label = (Text2D)Label("Label", button.transform, type.ToString());
             return button;
-        }
-
-        public static MenuButton2D Button(string name, Transform parent, MenuButton2D.Types type)
-        {
-            return Button<MenuButton2D>(name, parent, type);
         }
 
         public static Sprite Blank(string name) { return new Sprite { name = name }; }
