@@ -86,7 +86,7 @@ namespace Host
             play.diamondLeft = Tweened<TweenControllerUI>("Diamond Left", play.transform, false);
             play.diamondRight = Tweened<TweenControllerUI>("Diamond Right", play.transform, false);
 
-            // Hidden until something shows it (on Amazon never); sized from its sprite's borders.
+            // Hidden until the home brings it in with the play button (on Amazon never); sized from its sprite's borders.
             var moreGames = home.moreGamesBtn = Animated<MoreGamesButton>("Button More Games", go.transform, MenuButton2D.Types.MoreGames, true);
             moreGames.tweenPosition = moreGames.GetComponent<TweenPositionUI>();
 
