@@ -66,7 +66,12 @@ public class DayTests
         Assert.Equal(MoneyCounter.Instance.getStars(), PrefManager.Instance.daysMaxStars[1]);
         Assert.True(GoodJobUI.Instance.stars.stars[0].transform.localScale.x > 0);
 
-        Player.Do("tap " + results + "Shop/Button Shop", "wait 4", "tap UICanvas/Shop/Items/Base02", "wait 1", "tap UICanvas/Shop/Button Back", "wait 4");
+        Player.Do("tap " + results + "Shop/Button Shop", "wait 4");
+        int coins = PrefManager.Instance.totalMoney, level = PrefManager.Instance.getItemLevel((int)Item.Type.Base02);
+        Player.Do("tap UICanvas/Shop/Items/Base02", "wait 1");
+        Assert.Equal(level + 1, PrefManager.Instance.getItemLevel((int)Item.Type.Base02));
+        Assert.Equal(coins - ItemsManager.itemBuyPrice[0, level], PrefManager.Instance.totalMoney);
+        Player.Do("tap UICanvas/Shop/Button Back", "wait 4");
         Assert.True(PrefManager.Instance.shopTutoPassed.val);
         Assert.Contains("stage UICanvas/GoodJobUI", Player.Do("show"));
         Assert.Contains("UICanvas/NewItemUI/Name: Cream 1", Player.Do("tap " + results + "Continue/Button Continue", "wait 4", "show"));

@@ -9,7 +9,7 @@ public class ItemsManager : MonoBehaviour {
 
 	// Day 0: open from the start; any other day: unlocked when that day is reached.
 	public static readonly int[] itemUnlockingDay = {
-		0, 10, 20,	// Bases
+		0, 0, 20,	// Bases
 		0, 6, 16,	// Cakes
 		0, 12, 22,	// Frostings
 		2, 14, 24,	// Creams
