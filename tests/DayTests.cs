@@ -85,7 +85,7 @@ public class DayTests
     public void DayChosenInTheSelectorShowsTheItemItUnlocksFirst()
     {
         Assert.Contains("UICanvas/NewItemUI/Name: Cream 1", Player.ToDay(2));
-        Assert.Equal(0, PrefManager.Instance.getItemLevel(Item.Type.Cream01));
+        Assert.Equal(0, PrefManager.Instance.getItemLevel((int)Item.Type.Cream01));
         Assert.Contains("UICanvas/GameUI/Goal/Label: 0/50", Player.Do("tap UICanvas/NewItemUI/Button Continue", "wait 5", "show"));
         Assert.True(GameUI.Instance.isRunning());
     }

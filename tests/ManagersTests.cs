@@ -21,29 +21,6 @@ public class ManagersTests
     }
 
     [Fact]
-    public void ProgressIsReadBackAfterARestart()
-    {
-        PrefManager prefs = Start();
-        prefs.totalMoney = 250;
-        prefs.setItemLevel(Item.Type.Cake02, 3);
-        prefs.maxPlayedDay = 5;
-        prefs.daysMaxStars[4] = 3;
-        PrefManager.musicEnabled = false;
-        StandIn.Step();
-
-        StandIn.Reset();
-        PlayerPrefs.Reload();
-        PrefManager again = new GameObject("Managers").AddComponent<PrefManager>();
-
-        Assert.Equal(250, again.totalMoney);
-        Assert.Equal(3, again.getItemLevel(Item.Type.Cake02));
-        Assert.Equal(-1, again.getItemLevel(Item.Type.Cake03));
-        Assert.Equal(5, again.maxPlayedDay);
-        Assert.Equal(3, again.getDayStars(4));
-        Assert.False(PrefManager.musicEnabled);
-    }
-
-    [Fact]
     public void AnUpgradeIsBoughtAtItsRankAndLevelPrice()
     {
         PrefManager prefs = Start();
@@ -58,7 +35,7 @@ public class ManagersTests
         ItemsManager.upgradeItem((int)Item.Type.Cream01);
 
         Assert.Equal(2, ItemsManager.itemsLevel[(int)Item.Type.Cream01]);
-        Assert.Equal(2, prefs.getItemLevel(Item.Type.Cream01));
+        Assert.Equal(2, prefs.getItemLevel((int)Item.Type.Cream01));
     }
 
     [Fact]

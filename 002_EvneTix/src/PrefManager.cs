@@ -53,10 +53,6 @@ public class PrefManager : MonoBehaviour {
 		return itemLevels [item];
 	}
 
-	public int getItemLevel (Item.Type item) {
-		return getItemLevel ((int)item);
-	}
-
 	public void setItemLevel (int item, int level) {
 		itemLevels [item] = level;
 	}

@@ -22,10 +22,8 @@ namespace UnityEngine
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
-        public TextureWrapMode wrapMode { get; set; }
     }
 
-    public enum TextureWrapMode { Repeat, Clamp }
     public enum TextureFormat { ARGB32 }
 
     public sealed class Texture2D : Texture
@@ -45,7 +43,6 @@ namespace UnityEngine
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public Vector4 border;
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public float pixelsPerUnit = 100f;
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
@@ -133,7 +130,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
 
         /// <summary>Plays for the clip's length (over the pitch) in game time, or until stopped when looping.</summary>

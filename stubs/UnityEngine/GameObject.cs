@@ -111,12 +111,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
-        public void BroadcastMessage(string methodName, object value)
-        {
-            foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>()) StandIn.Message(mb, methodName, value);
-        }
-
         /// <summary>An active object by name, or by path from a root ("a/b").</summary>
         public static GameObject Find(string name)
         {

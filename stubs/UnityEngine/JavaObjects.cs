@@ -56,8 +56,6 @@ namespace UnityEngine
             disposed = true;
         }
 
-        internal bool IsDisposed { get { return disposed; } }
-
         public void Call(string methodName, params object[] args)
         {
             Invoke(methodName, args, instance, false);

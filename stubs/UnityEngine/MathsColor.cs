@@ -124,12 +124,6 @@ namespace UnityEngine
             set { _alphaKeys = Sorted(value, k => k.time); }
         }
 
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            this.colorKeys = colorKeys;
-            this.alphaKeys = alphaKeys;
-        }
-
         static T[] Sorted<T>(T[] keys, Func<T, float> time)
         {
             if (keys == null) return new T[0];

@@ -9,9 +9,6 @@ namespace UnityEngine
         const int DefaultSeed = 12345;
         static System.Random s_Rng = new System.Random(DefaultSeed);
 
-        /// <summary>Restarts the sequence from the given seed.</summary>
-        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
-
         /// <summary>An int from min (included) to max (excluded); min when they are equal.</summary>
         public static int Range(int min, int max)
         {

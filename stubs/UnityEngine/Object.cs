@@ -27,7 +27,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public int GetInstanceID() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -91,8 +90,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { _gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { _gameObject.BroadcastMessage(methodName, value); }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -122,12 +119,7 @@ namespace UnityEngine
     {
         internal bool awoken, started, onEnableCalled;
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine) { return StandIn.StartCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { StandIn.StopCoroutine(this, routine); }
-        public void StopCoroutine(IEnumerator routine) { StandIn.StopCoroutine(this, routine); }
-        public void StopAllCoroutines() { StandIn.StopAllCoroutines(this); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -13,8 +13,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
@@ -22,14 +20,13 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = step;
-            unscaledTime += step;
             deltaTime = step * timeScale;
             time += deltaTime;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledDeltaTime = unscaledTime = 0f;
+            time = deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -81,7 +78,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Debug
@@ -180,13 +176,6 @@ namespace UnityEngine
             float unit = 2f * orthographicSize / Screen.height;
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, p.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            float unit = 2f * orthographicSize / Screen.height;
-            Vector3 c = transform.position;
-            return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z);
         }
     }
 }

@@ -29,8 +29,6 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by the game's scripts; Unity logs them and goes on, and so does this loop.</summary>
         public static readonly List<Exception> errors = new List<Exception>();
 
-        /// <summary>Raised when the game calls Application.Quit.</summary>
-        public static event Action Quitting;
         public static bool quitRequested { get; private set; }
         public static string activeScene { get; private set; }
 
@@ -144,7 +142,6 @@ namespace UnityEngine
                 if (!mb.destroyed && mb.gameObject.wasActive) Call(mb, "OnApplicationQuit");
             quitRequested = true;
             PlayerPrefs.Save();
-            Quitting?.Invoke();
         }
 
         /// <summary>Destroys every object and starts time again from zero, as a fresh start of the player.</summary>
@@ -153,7 +150,7 @@ namespace UnityEngine
             foreach (GameObject go in gameObjects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             gameObjects.Clear(); behaviours.Clear(); pendingStart.Clear(); coroutines.Clear();
             destroyQueue.Clear(); loading.Clear(); errors.Clear();
-            pendingScene = null; activeScene = null; quitRequested = false; Quitting = null;
+            pendingScene = null; activeScene = null; quitRequested = false;
             Time.Reset();
             Input.EndFrame();
         }
@@ -375,11 +372,6 @@ namespace UnityEngine
             if (routine == null || routine.owner != owner) return;
             routine.done = true;
             coroutines.Remove(routine);
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines.ToArray()) if (co.owner == owner && co.routine == routine) StopCoroutine(owner, co);
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)

@@ -33,17 +33,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null) return;
-            _parent.children.Remove(this);
-            _parent.children.Insert(Mathf.Clamp(index, 0, _parent.children.Count), this);
-        }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         /// <summary>A child, inactive ones included, by name or by path ("a/b").</summary>
@@ -92,11 +81,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
-        public Vector3 lossyScale
-        {
-            get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
-        }
-
         internal void TakeOver(Transform old)
         {
             _parent = old._parent;
@@ -115,8 +99,6 @@ namespace UnityEngine
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-
-        public enum Axis { Horizontal, Vertical }
 
         /// <summary>The parent's size: its rect, or the screen for a root.</summary>
         Vector2 ParentSize
@@ -165,12 +147,6 @@ namespace UnityEngine
             set { anchoredPosition = (Vector2)value - AnchorReference; _localPosition.z = value.z; }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get { Vector2 a = anchoredPosition; return new Vector3(a.x, a.y, localPosition.z); }
-            set { anchoredPosition = value; localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
-        }
-
         public Vector2 offsetMin
         {
             get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
@@ -191,15 +167,6 @@ namespace UnityEngine
                 sizeDelta += offset;
                 anchoredPosition += Vector2.Scale(offset, pivot);
             }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            Vector2 parent = ParentSize;
-            Vector2 s = sizeDelta;
-            int i = (int)axis;
-            s[i] = size - parent[i] * (anchorMax[i] - anchorMin[i]);
-            sizeDelta = s;
         }
     }
 }

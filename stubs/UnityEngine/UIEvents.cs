@@ -100,8 +100,6 @@ namespace UnityEngine.Events
         List<UnityAction> Calls { get { return calls ?? (calls = new List<UnityAction>()); } }
 
         public void AddListener(UnityAction call) { Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { Calls.Remove(call); }
-        public void RemoveAllListeners() { Calls.Clear(); }
 
         public void Invoke()
         {
@@ -118,8 +116,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> Calls { get { return calls ?? (calls = new List<UnityAction<T0>>()); } }
 
         public void AddListener(UnityAction<T0> call) { Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Calls.Remove(call); }
-        public void RemoveAllListeners() { Calls.Clear(); }
 
         public void Invoke(T0 arg0)
         {
