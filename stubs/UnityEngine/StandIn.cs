@@ -367,16 +367,14 @@ namespace UnityEngine
                 if (!co.done && co.endOfFrame == endOfFrame && Ready(co)) Advance(co);
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine routine)
-        {
-            if (routine == null || routine.owner != owner) return;
-            routine.done = true;
-            coroutines.Remove(routine);
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in coroutines.ToArray()) if (co.owner == owner) StopCoroutine(owner, co);
+            foreach (Coroutine co in coroutines.ToArray())
+            {
+                if (co.owner != owner) continue;
+                co.done = true;
+                coroutines.Remove(co);
+            }
         }
 
         // ---- serialization ----
