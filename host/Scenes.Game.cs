@@ -282,7 +282,11 @@ namespace Host
             goodJob.arrow.tweenAlpha = Tween<TweenAlphaUI>(goodJob.arrow.gameObject, 0.3f);
             goodJob.arrow.gameObject.SetActive(false);
 
+            // Kept off rather than hidden on awake: the stage hides on its own awake, so the popup
+            // wakes at its first show, which hiding on awake would undo.
             goodJob.ask4Rate = Popup<Ask4RatePopup>("Ask4Rate", t, out Transform box);
+            goodJob.ask4Rate.hideAtStart = false;
+            goodJob.ask4Rate.gameObject.SetActive(false);
             goodJob.ask4Rate.buttons = new[] { Button("Button Yes", box, MenuButton2D.Types.Yes), Button("Button No", box, MenuButton2D.Types.No), Button("Button NoAsk", box, MenuButton2D.Types.NoAsk) };
             goodJob.ask4Rate.position = Tween<TweenPositionUI>(box.gameObject, 0.3f);
             goodJob.ask4Rate.label = Label("Message", box);

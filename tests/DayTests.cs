@@ -80,6 +80,40 @@ public class DayTests
         Assert.True(GameUI.Instance.isRunning());
     }
 
+    static string WinTheDay()
+    {
+        for (int s = 0; s < 80 && !GoodJobUI.Instance.visible; s++)
+        {
+            ServeOrders();
+            Program.Execute("wait 1");
+        }
+        return Player.Do("wait 5", "show");
+    }
+
+    /// <summary>
+    /// Once the shop is known, every few won days ask for a rating, and the other won days offer to
+    /// double the day's coins for a rewarded video.
+    /// </summary>
+    [Fact]
+    public void LaterWonDaysAskForARatingOrOfferToDoubleTheCoins()
+    {
+        Player.ToDay(1);
+        PrefManager.Instance.shopTutoPassed.val = true;
+        PrefManager.goodJobNum = GameManager.Instance.ask4RateRange - 1;
+        const string results = "UICanvas/GoodJobUI/UICanvas/";
+        Assert.Contains("popup " + results + "Ask4Rate", WinTheDay());
+        Assert.DoesNotContain("popup " + results + "Ask4Rate", Player.Do("tap " + results + "Ask4Rate/Popup/Button No", "wait 2", "show"));
+
+        Player.Do("tap " + results + "Continue/Button Continue", "wait 4", "tap UICanvas/NewItemUI/Button Continue", "wait 5");
+        Assert.Equal(2, GameManager.currentDay);
+        Assert.Contains("popup " + results + "AdsPopup", WinTheDay());
+        int gain = GameManager.gameGain, goal = GameManager.goal, banked = PrefManager.Instance.totalMoney;
+        Player.Do("tap " + results + "AdsPopup/Popup/Button YesAds", "wait 3");
+        Assert.Equal(banked + gain, PrefManager.Instance.totalMoney);
+        // The counters count up to the doubled day, the difference to the goal with them.
+        Assert.InRange(int.Parse(GoodJobUI.Instance.scoreCounter.text), gain * 2 - goal - 10, gain * 2 - goal);
+    }
+
     /// <summary>A day chosen in the level selector shows the item it unlocks before it starts.</summary>
     [Fact]
     public void DayChosenInTheSelectorShowsTheItemItUnlocksFirst()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -7,7 +8,7 @@ using Xunit;
 public class ManagersTests
 {
     /// <summary>A fresh player on an empty data folder, with the plugin object that saves the preferences each frame.</summary>
-    static PrefManager Start()
+    internal static PrefManager Start()
     {
         StandIn.Reset();
         string dir = Path.Combine(Path.GetTempPath(), "managers-" + Guid.NewGuid().ToString("N"));
@@ -80,5 +81,49 @@ public class ManagersTests
         Assert.False(done);
         StandIn.Run(0.5f);
         Assert.True(done);
+    }
+
+    /// <summary>
+    /// A sound missing from the list is refused without taking a source; a copied sound plays to
+    /// its end at its preference's volume.
+    /// </summary>
+    [Fact]
+    public void SoundEventsRefuseMissingSoundsAndPlayCopies()
+    {
+        Start();
+        GameObject go = new GameObject("SoundEvents");
+        SoundEventManager sounds = go.AddComponent<SoundEventManager>();
+        AudioClipConfig click = new AudioClipConfig { username = "click", clip = new AudioClip { length = 0.5f }, preferenceVolumeScaler = new ScriptFieldPlayerPreferenceFloat() };
+        sounds.clips = new List<AudioClipConfig> { click };
+        RefAudioClip missing = new RefAudioClip { username = "missing" };
+
+        Assert.False(sounds.PlayLocked(missing));
+        Assert.Null(sounds.PlayMulti(missing));
+        Assert.Empty(go.GetComponents<AudioSource>());
+
+        bool done = false;
+        sounds.Play(new AudioClipConfig(click), () => done = true);
+        StandIn.Run(1f);
+        Assert.True(done);
+        Assert.Empty(StandIn.errors);
+    }
+
+    /// <summary>Each button action that takes the lock gives it back, so the next button answers.</summary>
+    [Fact]
+    public void PluginButtonsGiveTheirLockBack()
+    {
+        Start();
+        GameObject go = new GameObject("PluginUtils");
+        go.SetActive(false);
+        PluginUtils utils = go.AddComponent<PluginUtils>();
+        utils.versionText = new UnityEngine.UI.Text[0];
+        utils.pref_application_version_installed_last_run = new PlayerPreference { key = "lastRun" };
+        go.SetActive(true);
+
+        foreach (Action tap in new Action[] { () => utils.OnFacebook(CommonAnalytics.T.HomeFacebook), utils.OnAppofDayClicked, utils.OnOtherGames, () => utils.OnNewsletter(CommonAnalytics.T.HomeNewsletter) })
+        {
+            tap();
+            Assert.False(utils.locked);
+        }
     }
 }

@@ -1,6 +1,8 @@
+using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The menus jobs, played from the start as typed commands.</summary>
@@ -12,6 +14,27 @@ public class MenusTests
         Player.Launch();
         Assert.Contains("IntroCanvas/Percent: 100%", Player.Do("wait 5", "show"));
         Assert.Contains("stage UICanvas/Home", Player.Do("tap IntroCanvas/Continue", "wait 2", "show"));
+    }
+
+    /// <summary>An icon of the more games list already on disk is read from there, and its file let go.</summary>
+    [Fact]
+    public void CachedIconIsShownAndItsFileReleased()
+    {
+        Player.Launch();
+        const string url = "http://img.example/icon.png";
+        string cache = Path.Combine(Application.persistentDataPath, "imgcache");
+        Directory.CreateDirectory(cache);
+        string file = Path.Combine(cache, IntroScreenImageCacheManager.Instance.getFilename(url));
+        File.WriteAllBytes(file, new byte[64]);
+        var button = new GameObject("Icon").AddComponent<IntroScreenButton>();
+        button.label = button.gameObject.AddComponent<Text>();
+        button._text = new GameObject("Image").AddComponent<RawImage>();
+
+        IntroScreenImageCacheManager.Instance.getImageCache(button, url, null, string.Empty, "Pie Shop", "market://pie");
+        Player.Do("wait 0.1");
+
+        Assert.NotNull(button._text.texture);
+        new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
     }
 
     [Fact]
@@ -53,6 +76,22 @@ public class MenusTests
         Player.Do("tap " + day + "1", "wait 3");
         Assert.Equal("Game", StandIn.activeScene);
         Assert.Equal(1, GameManager.currentDay);
+    }
+
+    [Fact]
+    public void QuickTapLeavesTheScrolledDaysWhereTheyAre()
+    {
+        Player.Launch();
+        Player.ToHome();
+        PrefManager.Instance.maxPlayedDay = 20;
+        Player.Do("tap UICanvas/Home/Button Play", "wait 3");
+        LevelSelectorBG.Instance.decalX = 400;
+        float scrolled = LevelSelectorBG.Instance.decalX;
+        Assert.True(scrolled > 0);
+
+        UnityEngine.EventSystems.PointerInput.Tap(Program.Target("UICanvas/LevelSelector"));
+        Player.Do("wait 1");
+        Assert.Equal(scrolled, LevelSelectorBG.Instance.decalX, 3);
     }
 
     [Fact]

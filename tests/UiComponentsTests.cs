@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -71,5 +72,87 @@ public class UiComponentsTests
 
         Assert.Equal(tween.to, fade.color);
         Assert.Equal(new[] { MenuButton2D.Types.Yes }, stage.handled);
+    }
+
+    static Delegate Listeners(object owner, string eventName)
+    {
+        return (Delegate)owner.GetType().GetField(eventName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+    }
+
+    [Fact]
+    public void GroupControllerAnswersForItsGroups()
+    {
+        StandIn.Reset();
+        var go = new GameObject("Logo");
+        go.SetActive(false);
+        var tween = go.AddComponent<TweenScaleUI>();
+        tween.playOnAwake = false;
+        tween.duration = 0.5f;
+        var anim = go.AddComponent<TweenControllerUI>();
+        anim.automaticController = false;
+        anim.animations = new[] { new TweenGroup { name = "in", tweens = new TweenUI[] { tween } } };
+        go.SetActive(true);
+
+        anim.setToStart();
+        anim.setToEnd();
+        Assert.False(anim.isRunning());
+        anim.playForward(0);
+        StandIn.Step();
+        Assert.True(anim.isRunning());
+        StandIn.Run(0.6f);
+        Assert.False(anim.isRunning());
+    }
+
+    /// <summary>A count-up shows the values on its way.</summary>
+    [Fact]
+    public void PreferenceTextCountsUpToItsNewValue()
+    {
+        PrefManager prefs = ManagersTests.Start();
+        var go = new GameObject("Stars");
+        go.SetActive(false);
+        var label = go.AddComponent<Text>();
+        var text = go.AddComponent<TextPlayerPreference>();
+        text.pref_int = new ScriptFieldIntObservable { isSingleton = true, singletonTy = "PrefManager", singletonInstance = "Instance", singletonField = "superStars" };
+        text.pref_string = new ScriptFieldStringObservable();
+        text.override_string = true;
+        text.override_string_content = "%1$d stars";
+        go.SetActive(true);
+
+        prefs.superStars.val = 100;
+        StandIn.Run(1f);
+        Assert.NotEqual("100 stars", label.text);
+        Assert.NotEqual("0 stars", label.text);
+        StandIn.Run(1f);
+        Assert.Equal("100 stars", label.text);
+    }
+
+    [Fact]
+    public void RadioButtonLeavesItsPreferenceWhenDestroyed()
+    {
+        ManagersTests.Start();
+        var preference = new PlayerPreference { key = "language" };
+        int listeners = Listeners(preference, "onchange").GetInvocationList().Length;
+        var go = new GameObject("English");
+        go.AddComponent<AdvancedButton>();
+        var radio = go.AddComponent<RadioPlayerPref>();
+        radio.value = 1;
+        radio.SetPreference(preference);
+        preference.val = 1;
+        Assert.True(radio.selected);
+
+        UnityEngine.Object.Destroy(go);
+        StandIn.Step();
+        Assert.Equal(listeners, Listeners(preference, "onchange").GetInvocationList().Length);
+    }
+
+    [Fact]
+    public void AdSlotWithNoAdEnablesQuietly()
+    {
+        ManagersTests.Start();
+        var go = new GameObject("Ad");
+        go.SetActive(false);
+        go.AddComponent<AdsSprite>();
+        go.SetActive(true);
+        Assert.Empty(StandIn.errors);
     }
 }

@@ -49,7 +49,8 @@ public class AdsSprite : MonoBehaviour
             gameObject.SetActive(false);
         else if (indexPubPluginScript != -1 && declancherPub)
             PluginScript.Instance.showPub(indexPubPluginScript, 0, 0);
-        Size();
+        if (indexPubPluginScript != -1)
+            Size();
     }
 
     void Size()
@@ -79,7 +80,7 @@ public class AdsSprite : MonoBehaviour
                 logWidthLogHeight = Mathf.Max(logHeight, logWidth);
                 break;
             case CanvasScaler.ScreenMatchMode.MatchWidthOrHeight:
-                logWidthLogHeight = canvasScaler.matchWidthOrHeight * logHeight + logWidth * (1 - canvasScaler.matchWidthOrHeight);
+                logWidthLogHeight = Mathf.Exp(Mathf.Lerp(Mathf.Log(logWidth), Mathf.Log(logHeight), canvasScaler.matchWidthOrHeight));
                 break;
         }
 

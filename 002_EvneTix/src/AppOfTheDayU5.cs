@@ -29,7 +29,7 @@ public class AppOfTheDayU5 : MonoBehaviour
 					}
 				}
 			}
-			if(ReferenceEquals(instance,null))
+			if(instance == null)
 			{
 				// on la fabrique a nouveau si elle n'existe pas
 				GameObject go = new GameObject();
@@ -288,13 +288,14 @@ public class AppOfTheDayU5 : MonoBehaviour
 			yield return www;
 			if(www.error == null )
 			{
-				if(www.texture != null)
+				Texture2D downloaded = www.texture;
+				if(downloaded != null)
 				{
 					// Only downloads that decode to a texture are cached. The target callback
 					// fires only on download, never on a cache hit.
 					File.WriteAllBytes(path,www.bytes);						
-					onloaded(www.texture as Texture);
-					texture = www.texture;
+					onloaded(downloaded as Texture);
+					texture = downloaded;
 					if(target != null && !string.IsNullOrEmpty(callback))
 					{
 						target.SendMessage(callback, SendMessageOptions.DontRequireReceiver);

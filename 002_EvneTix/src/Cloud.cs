@@ -440,11 +440,11 @@ public class Cloud : MonoBehaviour
 		}
 
 		/// <summary>
-		/// This counts one header int, while fill writes two.
+		/// The two header ints and the cells.
 		/// </summary>
 		public int length()
 		{
-			return 4 * (dim1*dim2 + 1);
+			return 4 * (dim1*dim2 + 2);
 		}
 
 		/// <summary>
@@ -882,18 +882,17 @@ public class Cloud : MonoBehaviour
 		
 		public void sync (byte[] b, int index, int l, DataVersion exVersion)
 		{
-			// Clamping each dimension separately keeps the reads in order only when the stored
-			// sizeY equals the local one. The reads assume the stored row width is newY.
+			// Each dimension is clamped to the local one; cells are read at the stored row width.
 			int newX = Mathf.Min(sizeX, BitConverter.ToInt32(b, index));
 			index += 4;
-			int newY = Mathf.Min(sizeY, BitConverter.ToInt32(b, index));
+			int storedY = BitConverter.ToInt32(b, index);
+			int newY = Mathf.Min(sizeY, storedY);
 			index += 4;
 			
 			for (int a = 0; a < newX; a++)
 				for (int i = 0; i < newY; i++)
 				{
-					int val = BitConverter.ToInt32(b, index);
-					index += 4;
+					int val = BitConverter.ToInt32(b, index + 4 * (a * storedY + i));
 					switch (solve)
 					{
 						case resolver.resolveLarger:
@@ -951,13 +950,14 @@ public class Cloud : MonoBehaviour
 		{
 			int newX = Mathf.Min(sizeX, BitConverter.ToInt32(b, index));
 			index += 4;
-			int newY = Mathf.Min(sizeY, BitConverter.ToInt32(b, index));
+			int storedY = BitConverter.ToInt32(b, index);
+			int newY = Mathf.Min(sizeY, storedY);
 			index += 4;
 
 			for (int a=0; a<newX; a++)
 				for (int i=0; i<newY; i++)
 				{
-					bool val = (b [index++] == (byte)1);
+					bool val = (b [index + a * storedY + i] == (byte)1);
 					switch (solve) {
 					case resolver.resolveAnd:
 						pref.f [a,i] = (!pref.f [a,i]) ? false : val;

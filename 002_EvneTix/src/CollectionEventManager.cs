@@ -37,7 +37,7 @@ public class CollectionEventManager : EventHandler
     public override void Adskit_onVideoClosed(int index)
     {
         Debug.Log("Adskit_onVideoClosed (" + index + ")");
-        onvideoend(UnityEngine.Advertisements.ShowResult.Finished);
+        onvideoend(UnityEngine.Advertisements.ShowResult.Skipped);
         onvideoend = delegate (UnityEngine.Advertisements.ShowResult r) {};
         PluginScript.Instance.Adskit_reload(index);
     }
@@ -109,6 +109,7 @@ public class CollectionEventManager : EventHandler
         foreach (Achievement achievement in data) { 
 
             PluginProps.Achievement t = PluginScript.Instance.listAchievements.Find(x => x.idAndroid.Equals(achievement.id));
+            if (t == null) continue;
             string k = t.idIOS;
             if (achievments_step.ContainsKey(k)) { // update
                 achievments_step[k] = achievement.currentSteps;

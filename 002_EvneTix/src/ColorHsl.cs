@@ -45,7 +45,11 @@ public class ColorHsl  {
 
 		float h1 = 0;
 
-		if (cmax == c.r) {
+		// A grey (delta zero) has no hue and keeps 0.
+		if (delta == 0) {
+			h1 = 0;
+		}
+		else if (cmax == c.r) {
 			h1 = ((c.g - c.b) / delta) % 6;
 		}
 		else if(cmax == c.g) {
@@ -111,9 +115,8 @@ public class ColorHsl  {
 	/// return the RGB color corresponding to the HSL color stored, usign a linear algorithm
 	public Color getRGBColor () {
 		float C = _s * (1-Mathf.Abs(2*_l-1)); 
-		// Hp selects one of six 60-degree sectors. A hue of exactly 360 matches no branch, so only
-		// the grey offset m remains.
-		float Hp = _h / 60f; 
+		// Hp selects one of six 60-degree sectors; a hue of 360 is the same as 0.
+		float Hp = (_h % 360) / 60f; 
 		float X = C* (1 - Mathf.Abs(Hp%2 - 1));
 
 		float r = 0;

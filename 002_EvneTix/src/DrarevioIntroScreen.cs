@@ -283,7 +283,7 @@ public class DrarevioIntroScreen : MonoBehaviour
 		return "web";
 		#else
 
-		return string.Format("{0:0}", UnityEngine.Input.simulateMouseWithTouches);
+		return Application.platform.ToString().ToLower();
 		#endif
 	}
 

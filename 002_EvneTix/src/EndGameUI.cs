@@ -32,10 +32,6 @@ public class EndGameUI : GameStage
 			_instance = this;
 		}
 		base.Awake();
-		if (!hideOnAwake)
-		{
-			show(true);
-		}
 	}
 	
 	protected override void Update()

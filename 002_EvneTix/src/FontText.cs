@@ -19,6 +19,8 @@ public class FontText : MonoBehaviour {
 			fontPicker = new List<FontPicker>(fps).Find(x => x.defaultFont == t.font);
 		}
 		
-		t.font = fontPicker.font;
+		if (fontPicker != null) {
+			t.font = fontPicker.font;
+		}
 	}
 }

@@ -454,10 +454,10 @@ public class GameUI : GameStage {
 			}
 
 			int superstars = 0;
-			// Reads stars saved before winGame stores this day's result, which happens later in
-			// quitGame.
+			// winGame stores this day's result later, in quitGame, so today's three stars are
+			// counted here.
 			for (int i = 0; i < GameManager.Instance.dayMax; i++) {
-				if (PrefManager.Instance.daysMaxStars [i] == 3) superstars++;
+				if (PrefManager.Instance.daysMaxStars [i] == 3 || (i == GameManager.currentDay && MoneyCounter.Instance.getStars () == 3)) superstars++;
 			}
 			PrefManager.Instance.superStars.val = superstars;
 		}

@@ -455,6 +455,7 @@ public class GoodJobUI : GameStage
         {
             diffTween.from = GameManager.gameGain - GameManager.goal;
             diffTween.to = GameManager.gameGain * 2 - GameManager.goal;
+            diffTween.playForward();
         }
 
         gainTween.playForward();
@@ -491,7 +492,7 @@ public class GoodJobUI : GameStage
         MenuButton2D menuButton = buttons[1];
 
         // Just enable / disable it
-        menuButton.setEnabled(false);
+        menuButton.setEnabled(enabled);
     }
 
     // Handlers
@@ -545,11 +546,13 @@ public class GoodJobUI : GameStage
         {
             PrefManager.goodJobNum = 0;
             activate();
+            ask4Rate.show();
         }
         else if (GameManager.Instance.autoPopupGoodjob && GameManager.currentDay > 0 && PrefManager.Instance.shopTutoPassed.val && VideoReward.Instance.IsReady())
         {
             adsPopup.label.text = TextManager.translate["res_goodjobads"];
             activate();
+            adsPopup.show();
         }
         else
         {

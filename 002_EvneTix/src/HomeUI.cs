@@ -73,9 +73,9 @@ public class HomeUI : GameStage
         if (!GameManager.isAmazon())
         {
             // Every sign-in outcome refreshes the icon and popup to the plugin's current state.
-            CollectionEventManager.eventGameServices_onSignInSucceeded += () => refreshSocial();
-            CollectionEventManager.eventGameServices_onSignInCanceled += () => refreshSocial();
-            CollectionEventManager.eventGameServices_onSignInFailed += () => refreshSocial();
+            CollectionEventManager.eventGameServices_onSignInSucceeded += refreshSocial;
+            CollectionEventManager.eventGameServices_onSignInCanceled += refreshSocial;
+            CollectionEventManager.eventGameServices_onSignInFailed += refreshSocial;
         }
 
         // On affiche le tapis en mode Halloween
@@ -89,6 +89,13 @@ public class HomeUI : GameStage
 
         }
 
+    }
+
+    void OnDestroy()
+    {
+        CollectionEventManager.eventGameServices_onSignInSucceeded -= refreshSocial;
+        CollectionEventManager.eventGameServices_onSignInCanceled -= refreshSocial;
+        CollectionEventManager.eventGameServices_onSignInFailed -= refreshSocial;
     }
 
     void Start()
@@ -174,10 +181,9 @@ public class HomeUI : GameStage
     {
         switch (button.type)
         {
-            // The page opens from the callback given to the second PlaySound.
+            // The page opens from the click sound's callback.
             case MenuButton2D.Types.Facebook:
                 PluginScript.Instance.track("home/facebook");
-                SoundManager.Instance.PlaySound(SoundManager.Instance.menuButton, 0f);
                 SoundManager.Instance.PlaySound(SoundManager.Instance.menuButton, () => PluginScript.Instance.showFacebook("YOUR_FACEBOOK_PAGE_ID"), 0f);
                 PluginScript.Instance.submitAchievement(AchievementsManager.Instance.social);
                 break;

@@ -29,6 +29,7 @@ public class IntroScreenButton : MonoBehaviour {
 		label.text = string.Empty;
 		urlClick = string.Empty;
 		_text.texture = null;
+		if (loaded) Destroy(loaded);
 	}
 
 	public void setImageAndLabelInList(byte[] b,string text,string urlMarket)
@@ -36,11 +37,14 @@ public class IntroScreenButton : MonoBehaviour {
 		label.text = text;
 		if(b != null)
 		{
-			// LoadImage resizes the texture to the decoded image.
+			// LoadImage resizes the texture to the decoded image; the one loaded before is released.
+			if (loaded) Destroy(loaded);
 			Texture2D tex = new Texture2D(75,75,TextureFormat.ARGB32,false);
 			tex.LoadImage(b);
-			_text.texture = tex;
+			_text.texture = loaded = tex;
 		}
 		urlClick = urlMarket;
 	}
+
+	Texture2D loaded;
 }

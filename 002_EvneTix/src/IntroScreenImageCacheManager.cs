@@ -85,8 +85,8 @@ public class IntroScreenImageCacheManager : MonoBehaviour
 			if(filename == string.Empty)
 				imgBytes = new byte[0];
 				
-			FileStream input = File.OpenRead(Application.persistentDataPath + "/imgcache/" + filename);
-			imgBytes = ReadFully(input);
+			using (FileStream input = File.OpenRead(Application.persistentDataPath + "/imgcache/" + filename))
+				imgBytes = ReadFully(input);
 			
 			if(targetNotify != null)
 			{
@@ -99,7 +99,9 @@ public class IntroScreenImageCacheManager : MonoBehaviour
 			yield return www;
 			if(string.IsNullOrEmpty(www.error))
 			{
-				imgBytes = www.texture.EncodeToPNG();
+				Texture2D texture = www.texture;
+				imgBytes = texture.EncodeToPNG();
+				Destroy(texture);
 				saveImageCache(url,imgBytes);
 			}
 			else

@@ -69,7 +69,7 @@ public class LevelSelectorBG : MonoBehaviour
 			_mouseDown 		= true;
 			_autoScroll		= false;
 			_startDecal 	= _decalX;
-			_oldDecal		= _startDecal;
+			_oldDecal		= 0;
 			_startPos 		= (Vector2)CameraUI.camera.ScreenToWorldPoint(Input.mousePosition);
 			LevelSelectorTest.Instance.pressAvailable = true;
 		}

@@ -82,17 +82,26 @@ public class PluginUtils : MonoBehaviour {
 	public void OnFacebook(CommonAnalytics.T track){
 		if(locked) return;
 		locked = true;
+		sfxButton(()=>{
+		locked = false;
+		});
 	}
 
 	public void OnAppofDayClicked(){
 		if(locked) return;
 		locked = true;
+		sfxButton(()=>{
+		locked = false;
+		});
 	}
     public void OnMoreGames(){
 	}
     public void OnOtherGames(){
 		if(locked) return;
 		locked = true;
+		sfxButton(()=>{
+		locked = false;
+		});
 	}
 
 	public void OnShare(){
@@ -125,7 +134,9 @@ public class PluginUtils : MonoBehaviour {
 	public void OnNewsletter(CommonAnalytics.T track){
 		if(locked) return;
 		locked = true;
-
+		sfxButton(()=>{
+		locked = false;
+		});
 	}
 
 	public void OnPrivacy(){

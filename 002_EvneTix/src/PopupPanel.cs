@@ -66,6 +66,8 @@ public class PopupPanel : MonoBehaviour
     public virtual void hide(bool force = false)
     {
         deactivate();
+        // A fade-in cut short by the hide must not activate the buttons when the hide ends.
+        tweenColor.onFinish -= onShowFinish;
 
         // A normal hide jumps to the end color and fades back; a forced hide resets the color and
         // deactivates at once with no callback.

@@ -84,6 +84,11 @@ public class Quest : MonoBehaviour
 		CollectionEventManager.eventGameServices_onQuestCompleted += new System.Action<AndroidPlugin.GameServices.Quests.Quest> (completed);
 	}
 
+	void OnDestroy ()
+	{
+		CollectionEventManager.eventGameServices_onQuestCompleted -= completed;
+	}
+
 	void completed (Q quest)
 	{
 		if (quest.state == Q.State.STATE_COMPLETED && quest.currentMilestone.state == Milestone.State.STATE_COMPLETED_NOT_CLAIMED)

@@ -57,7 +57,7 @@ public class QuestEvents : MonoBehaviour
         {
             this.q = q;
             pref.f.onchange += changed_;
-            changed(pref.f.val);
+            changed_(pref.f.val);
         }
 
         public override string name()
@@ -201,6 +201,13 @@ public class QuestEvents : MonoBehaviour
     private void Connected()
     {
         AndroidPlugin.GameServices.Events.load(true);
+        CollectionEventManager.eventGameServices_onQuestEventResult -= onSyncEvents;
         CollectionEventManager.eventGameServices_onQuestEventResult += onSyncEvents;
+    }
+
+    void OnDestroy()
+    {
+        CollectionEventManager.eventGameServices_onSignInSucceeded -= Connected;
+        CollectionEventManager.eventGameServices_onQuestEventResult -= onSyncEvents;
     }
 }

@@ -31,9 +31,19 @@ public class RadioPlayerPref : MonoBehaviour {
 			p.val = value;
 		});
 		selected = p.val == value;
-		p.onchange += (i)=>{
+		listened = p;
+		p.onchange += onchange = (i)=>{
 			selected = i == value;
 		};
+	}
+	PlayerPreference listened;
+	System.Action<int> onchange;
+	/// <summary>
+	/// Unsubscribes so the preference never calls back into a destroyed object.
+	/// </summary>
+	void OnDestroy(){
+		if(listened != null)
+			listened.onchange -= onchange;
 	}
 	bool selected_;
 	public bool selected{

@@ -79,7 +79,8 @@ public class ShopUI : GameStage {
 		updateCredit();
 
 		// The "+" button is cloned from the money popup's OK button and placed 100 units right of
-		// the coin icon. It is retyped as Buy so buttonsHandler routes it to the purchase.
+		// the coin icon, once. It is retyped as Buy so buttonsHandler routes it to the purchase.
+		if (addMoneyBtn != null) return;
 		addMoneyBtn = Instantiate(moneyPopup.transform.Find("Popup/Button Ok").gameObject, credit.transform.parent.Find("Icon").transform.position, credit.transform.parent.Find("Icon").transform.rotation) as GameObject;
 		addMoneyBtn.transform.parent = credit.transform.parent;
 

@@ -55,6 +55,7 @@ public class AudioClipConfig
 		maxRandomPitchAmplitude = c.maxRandomPitchAmplitude;
 		forcePitch = c.forcePitch;
 		currentPitch = c.currentPitch;
+		preferenceVolumeScaler = c.preferenceVolumeScaler;
 		clip = c.clip;
 		clipRes = c.clipRes;
 		username = c.username + " (copy)";
@@ -468,6 +469,7 @@ public class SoundEventManager : MonoBehaviour
 	/// </summary>
 	public AudioClipConfig PlayMulti(AudioClipConfig cfg, System.Action onFinish, float delay = 0)
 	{
+		if (cfg == null) return null;
 		AudioSource audiosource = getAudioSource();
 
 		cfg = cfg.dup();
@@ -495,7 +497,7 @@ public class SoundEventManager : MonoBehaviour
 		if (onFinish == null)
 			onFinish = nullaction;
 		var cfg = findcfg(refaudio);
-		if (cfg.dontPlayLockedBefore < Time.time + delay)
+		if (cfg != null && cfg.dontPlayLockedBefore < Time.time + delay)
 		{
 				cfg.dontPlayLockedBefore = Time.time + delay + cfg.lockedTime;
 			PlayMulti(refaudio, onFinish, delay);
@@ -506,6 +508,7 @@ public class SoundEventManager : MonoBehaviour
 
 	public void PlayLoop(AudioClipConfig cfg, System.Action onFinish, float delay = 0, float starttime = 0)
 	{
+		if (cfg == null) return;
 		AudioSource audiosource = getAudioSource();
 
 		cfg.PlayLoop(audiosource, onFinishFreeAudio(audiosource, onFinish), delay, starttime);
@@ -513,6 +516,7 @@ public class SoundEventManager : MonoBehaviour
 
 	public void PlayLoop(AudioClipConfig cfg, float delay = 0, float starttime = 0)
 	{
+		if (cfg == null) return;
 		AudioSource audiosource = getAudioSource();
 
 		cfg.PlayLoop(audiosource, onFinishFreeAudio(audiosource, nullaction), delay, starttime);
@@ -528,6 +532,8 @@ public class SoundEventManager : MonoBehaviour
 	/// </summary>
 	public void StopLoop(RefAudioClip refaudio, float timeFadeout = -1)
 	{
+		if (findcfg(refaudio) == null)
+			return;
 		if (timeFadeout == -1)
 			findcfg(refaudio).StopLoop();
 		else
@@ -544,12 +550,14 @@ public class SoundEventManager : MonoBehaviour
 
 	public void StopLoopNow(RefAudioClip refaudio)
 	{
-		findcfg(refaudio).StopLoop(1);
+		if (findcfg(refaudio) != null)
+			findcfg(refaudio).StopLoop(1);
 	}
 
 	public void StopLoopNow(RefAudioClip refaudio, float fade)
 	{
-		findcfg(refaudio).StopLoop(fade);
+		if (findcfg(refaudio) != null)
+			findcfg(refaudio).StopLoop(fade);
 	}
 
 	public void StopLoopNow(AudioClipConfig a, float delay = 1)

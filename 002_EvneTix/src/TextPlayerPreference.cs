@@ -48,7 +48,7 @@ public class TextPlayerPreference : MonoBehaviour {
 			if(!increment)
 		pref_int.f.addObserver(set);
 			else
-		pref_int.f.addObserver((int v2)=>{
+		pref_int.f.addObserver(countUp = (int v2)=>{
 			// Sets the start half a second ahead, so the count holds at the old value for 0.5 s
 			// and then runs for 1 s.
 			t = Time.time + 0.5f;
@@ -61,14 +61,16 @@ public class TextPlayerPreference : MonoBehaviour {
 		}
 	}
 	void OnDestroy(){
-		if( pref_int.f != null)
+		if( pref_int.f != null) {
 		pref_int.f.removeObserver(set);
+		pref_int.f.removeObserver(countUp);
+		}
 		if( pref_string.f != null)
 		pref_string.f.removeObserver(set);
 	}
 	
 	void set(int a){
-		set(mstring, mint);
+		set(mstring, a);
 	}
 	void set(string a){
 		set(mstring, mint);
@@ -97,6 +99,7 @@ public class TextPlayerPreference : MonoBehaviour {
 	int currentVal;
 	float t;
 	int v;
+	System.Action<int> countUp;
 	void LateUpdate () {
 		if(increment && Application.isPlaying){
 			// Goes 0 to 1 over one second from t; e.g. 100 to 200 shows 150 at 0.5 s.

@@ -51,12 +51,10 @@ public class TextPlayerPreferenceTransaction : MonoBehaviour {
 		LateUpdate();
 	}
 	public void OnDestroy(){
-		if(Application.isPlaying){
-			if(!increment)
-				pref.f.onchange -= set;
-			else
-				pref.f.onchange -= changed;
-		}
+		if(!increment)
+			pref.f.onchange -= set;
+		else
+			pref.f.onchange -= changed;
 	}
 	
 	/// <summary>

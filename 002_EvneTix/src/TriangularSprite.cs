@@ -50,7 +50,8 @@ public class TriangularSprite : MaskableGraphic {
 		int spriteW = Mathf.RoundToInt(size.x);
 		int spriteH = Mathf.RoundToInt(size.y);
 		
-		var v = new Vector4(
+		// With no sprite the whole rect is drawn.
+		var v = s == null ? new Vector4(0, 0, 1, 1) : new Vector4(
 			padding.x / spriteW,
 			padding.y / spriteH,
 			(spriteW - padding.z) / spriteW,

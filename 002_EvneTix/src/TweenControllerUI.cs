@@ -279,7 +279,12 @@ public class TweenControllerUI : MonoBehaviour
 
 	public void setToStart()
 	{
-		// _tweens is only filled in automatic mode, so in group mode this has nothing to iterate.
+		// _tweens is only filled in automatic mode, so in group mode this does nothing.
+		if(!automaticController)
+		{
+			return;
+		}
+
 		foreach(TweenUI tween in _tweens)
 		{
 			tween.setToStart();
@@ -308,6 +313,11 @@ public class TweenControllerUI : MonoBehaviour
 
 	public void setToEnd()
 	{
+		if(!automaticController)
+		{
+			return;
+		}
+
 		foreach(TweenUI tween in _tweens)
 		{
 			tween.setToEnd();
@@ -336,7 +346,20 @@ public class TweenControllerUI : MonoBehaviour
 
 	public bool isRunning()
 	{
-		// Reports true as soon as any single tween is still running.
+		// Reports true as soon as any single tween is still running; in group mode, any group's.
+		if(!automaticController)
+		{
+			for(int i = 0; i < animations.Length; ++i)
+			{
+				if(isRunning(i))
+				{
+					return true;
+				}
+			}
+
+			return false;
+		}
+
 		foreach(TweenUI tween in _tweens)
 		{
 			if(tween.isRunning())
