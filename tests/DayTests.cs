@@ -48,12 +48,7 @@ public class DayTests
     public void WonDayShowsItsResultsThenShopAndContinueLeadToTheNextDaysNewItem()
     {
         Player.ToDay(1);
-        for (int s = 0; s < 80 && !GoodJobUI.Instance.visible; s++)
-        {
-            ServeOrders();
-            Program.Execute("wait 1");
-        }
-        string shown = Player.Do("wait 5", "show");
+        string shown = WinTheDay();
 
         Assert.True(GameManager.gameGain >= GameManager.goal);
         const string results = "UICanvas/GoodJobUI/UICanvas/";
