@@ -88,13 +88,17 @@ namespace Host
             managers.AddComponent<AchievementsManager>();
             managers.AddComponent<VideoReward>();
 
-            // The saved progress, its cloud copy and the quest rewards paid into it, kept across scenes.
-            GameObject prefs = Node("Prefs", null);
-            prefs.AddComponent<PrefManager>();
-            var cloud = prefs.AddComponent<Cloud>();
-            cloud.preferencesInt.Add(new Cloud.PlayerPreferenceIntData { pref = Pref<ScriptFieldPlayerPreference>("maxDay"), solve = Cloud.PlayerPreferenceIntData.resolver.resolveLarger });
-            cloud.preferencesTransactions.Add(new Cloud.PlayerPreferenceTransactionData { pref = Pref<ScriptFieldPlayerPreferenceTransaction>("money") });
-            prefs.AddComponent<Quest>().recompenseB.Add(new Quest.B { pref = Pref<ScriptFieldPlayerPreferenceTransaction>("money") });
+            // The saved progress, its cloud copy and the quest rewards paid into it, kept across scenes:
+            // built by the first scene that holds them, so one Quest pays each reward.
+            if (PrefManager.Instance == null)
+            {
+                GameObject prefs = Node("Prefs", null);
+                prefs.AddComponent<PrefManager>();
+                var cloud = prefs.AddComponent<Cloud>();
+                cloud.preferencesInt.Add(new Cloud.PlayerPreferenceIntData { pref = Pref<ScriptFieldPlayerPreference>("maxDay"), solve = Cloud.PlayerPreferenceIntData.resolver.resolveLarger });
+                cloud.preferencesTransactions.Add(new Cloud.PlayerPreferenceTransactionData { pref = Pref<ScriptFieldPlayerPreferenceTransaction>("money") });
+                prefs.AddComponent<Quest>().recompenseB.Add(new Quest.B { pref = Pref<ScriptFieldPlayerPreferenceTransaction>("money") });
+            }
 
             var sounds = Node("Sounds", null).AddComponent<SoundManager>();
             foreach (System.Reflection.FieldInfo f in typeof(SoundManager).GetFields())

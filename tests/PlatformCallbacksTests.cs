@@ -139,7 +139,7 @@ public class PlatformCallbacksTests
 
     /// <summary>
     /// After a day and the way back home, a sign-in or a completed quest reaches only the objects of
-    /// the scenes that are loaded.
+    /// the scenes that are loaded, and the quest's reward is paid once.
     /// </summary>
     [Fact]
     public void SignInAndQuestsReachOnlyLiveObjectsAfterAReturnHome()
@@ -155,5 +155,10 @@ public class PlatformCallbacksTests
         }
         Send("GameServices_onSignInSucceeded", new PlatformRecordsTests.Packer());
         Assert.Empty(StandIn.errors);
+
+        int before = PrefManager.Instance.totalMoney;
+        Send("GameServices_onQuestCompleted", PlatformRecordsTests.Quest("q1", GameServices.Quests.Quest.State.STATE_COMPLETED,
+            GameServices.Quests.Milestone.State.STATE_COMPLETED_NOT_CLAIMED, BitConverter.GetBytes(250)));
+        Assert.Equal(before + 250, PrefManager.Instance.totalMoney);
     }
 }
