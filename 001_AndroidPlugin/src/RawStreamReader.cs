@@ -19,10 +19,10 @@ namespace AndroidPlugin {
     /// Any nonzero byte is true; past the end ReadByte gives -1, which also reads as true.
     /// </summary>
     public bool ReadBoolean() {
-      return !(ReadByte() == 0);
+      return ReadByte() != 0;
     }
     public int Read() {
-      return (int)ReadByte();
+      return ReadByte();
     }
     /// <summary>
     /// Little-endian: bytes 0x34, 0x12 give 0x1234. Only the first byte is masked, so a -1 at end
