@@ -170,7 +170,7 @@ public class Cloud : MonoBehaviour
 	
 		public int length()
 		{
-			return 12;
+			return CloudUtils.TransactionLength;
 		}
 
 		public void fill(byte[] b, int index)
@@ -225,7 +225,7 @@ public class Cloud : MonoBehaviour
 
 		public int length()
 		{
-			return 12;
+			return CloudUtils.TransactionLength;
 		}
 
 		public void OverrideData(byte[] b, int index, int size)
@@ -302,7 +302,7 @@ public class Cloud : MonoBehaviour
 
 		public int length()
 		{
-			return 12;
+			return CloudUtils.TransactionLength;
 		}
 
 		public void OverrideData(byte[] b, int index, int size)
@@ -396,14 +396,14 @@ public class Cloud : MonoBehaviour
 		public void OverrideData(byte[] b, int index, int size)
 		{
 			int length = BitConverter.ToInt32(b, index);
-			int mmm = Mathf.Min(len, length);
-			for (int i = 0; i < mmm; i++)
+			int readCount = Mathf.Min(len, length);
+			for (int i = 0; i < readCount; i++)
 			{
 				index += 4;
 				pp[i] = BitConverter.ToInt32(b, index);
 			}
 
-			for (int i = mmm; i < len; i++)
+			for (int i = readCount; i < len; i++)
 				pp[i] = default_;
 		}
 	}
@@ -499,14 +499,14 @@ public class Cloud : MonoBehaviour
 		{
 			int length = BitConverter.ToInt32(b, index);
 			index += 4;
-			int mmm = Mathf.Min(len, length);
-			for (int i = 0; i < mmm; i++)
+			int readCount = Mathf.Min(len, length);
+			for (int i = 0; i < readCount; i++)
 			{
 				pp[i] = (b[index] == (byte)1);
 				index ++;
 			}
 
-			for (int i = mmm; i < len; i++)
+			for (int i = readCount; i < len; i++)
 				pp[i] = default_;
 		}
 	}
@@ -983,12 +983,12 @@ public class Cloud : MonoBehaviour
 			get;
 		}
 
-		public abstract bool OverrideValues(byte[] datasss, Dictionary<string, int> offsets, Dictionary<string, int> lengths);
+		public abstract bool OverrideValues(byte[] data, Dictionary<string, int> offsets, Dictionary<string, int> lengths);
 
 		public override void fill (byte[] data, int start)
 		{
-			byte[] dd = CloudUtils.GetData<OverridableData>(false, false, datas);
-			Array.Copy(dd, 0, data, start, dd.Length);
+			byte[] bagBytes = CloudUtils.GetData<OverridableData>(false, false, datas);
+			Array.Copy(bagBytes, 0, data, start, bagBytes.Length);
 		}
 
 		public override int length ()
@@ -998,20 +998,20 @@ public class Cloud : MonoBehaviour
 
 		public override void sync (byte[] data, int start, int size, DataVersion exVersion)
 		{
-			byte[] dds = new byte[size];
-			Array.Copy(data, start, dds, 0, size);
+			byte[] bagBytes = new byte[size];
+			Array.Copy(data, start, bagBytes, 0, size);
 			// The bag's slice is itself a keyed, uncompressed blob. OverrideValues decides whether
 			// the stored values replace the local ones wholesale, with no per-value merge.
-			CloudUtils.SetData(false, dds, false, (byte[] data3, Dictionary<string, int> offsets, Dictionary<string, int> lengths) =>
+			CloudUtils.SetData(false, bagBytes, false, (byte[] unzipped, Dictionary<string, int> offsets, Dictionary<string, int> lengths) =>
 			{
-				if (OverrideValues(data3, offsets, lengths))
+				if (OverrideValues(unzipped, offsets, lengths))
 				{					
 					foreach (KeyValuePair<string, int> o in offsets)
 					{
 						// Stored keys that this bag no longer declares are ignored.
 						if (datas.ContainsKey(o.Key))
 						{
-							datas[o.Key].OverrideData(data3, o.Value, lengths[o.Key]);
+							datas[o.Key].OverrideData(unzipped, o.Value, lengths[o.Key]);
 						}
 					}
 				}
@@ -1093,9 +1093,9 @@ public class Cloud : MonoBehaviour
 		// "Version" key the setter reads.
 		datas.Add(const_version, version);
 
-		foreach (DataBehaviour hh in dataBehaviour)
+		foreach (DataBehaviour behaviour in dataBehaviour)
 		{
-			datas.Add("DataBehaviour/" + hh.gameObject.name, hh);
+			datas.Add("DataBehaviour/" + behaviour.gameObject.name, behaviour);
 		}
 
 		foreach (DataProvider s in dataProviders)
@@ -1349,21 +1349,21 @@ public class Cloud : MonoBehaviour
 				Debug.Log("SEND");
 			// The data getter serialises every registered value on each call, so the blob is built
 			// only once per flush.
-			byte[] ff = data;
+			byte[] blob = data;
 			cloudToSend = false;
 
 			// A blob identical to the last one sent is not uploaded again. exData is recorded
 			// before the Amazon check, so that comparison also happens on Amazon.
 			if (exData != null)
-				if (samedata(ff, exData))
+				if (samedata(blob, exData))
 					return;
 
-			exData = ff;
+			exData = blob;
 		
 			if (AndroidPlugin.Core.IsAmazon())
 				return;
 
-			AndroidPlugin.GameServices.AppState.updateImmediate(0, ff);
+			AndroidPlugin.GameServices.AppState.updateImmediate(0, blob);
 		}
 	}
 	
