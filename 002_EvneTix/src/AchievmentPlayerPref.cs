@@ -30,12 +30,12 @@ public class AchievmentPlayerPref : MonoBehaviour {
 		public bool				debug = false;
 		private System.Action   exTask = null;
 
-		private System.Action 					dm;
+		private System.Action 					onCompleteListeners;
 		public event System.Action 				onComplete {
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add{ dm += value;}
+			add{ onCompleteListeners += value;}
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove{ dm -= value;}
+			remove{ onCompleteListeners -= value;}
 		}
 
 		public abstract int getval();
@@ -58,11 +58,11 @@ public class AchievmentPlayerPref : MonoBehaviour {
 				if (debug && AchievmentPlayerPref.shared.debug) { 
 					Debug.Log("SCHEDULE : Envoie de l'achievment non incrémental : "+achievment+" => "+val); 
 				}
-				if (dm != null) {
-					dm(); 
-					// Clearing dm makes onComplete listeners fire only once, even if later changes
+				if (onCompleteListeners != null) {
+					onCompleteListeners(); 
+					// Clearing onCompleteListeners makes them fire only once, even if later changes
 					// also reach the maximum.
-					dm = null;
+					onCompleteListeners = null;
 				}
 				// The previous pending task is removed first, so each achievement has at most one
 				// queued submission, carrying the newest value.
@@ -75,7 +75,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
 				};
 				AchievmentPlayerPref.shared.schedule(exTask);
 			} else if (incremental) {
-				if (val >= maximum) { if (dm != null) { dm(); dm = null; } }
+				if (val >= maximum) { if (onCompleteListeners != null) { onCompleteListeners(); onCompleteListeners = null; } }
 				if (debug && AchievmentPlayerPref.shared.debug) { Debug.Log("on veut probablement envoyer un achievment : "+achievment+" => "+val); }
 				AchievmentPlayerPref.shared.unSchedule(exTask);
 				exTask = ()=>{

@@ -93,11 +93,11 @@ public class AppOfTheDayU5 : MonoBehaviour
 	
 	IEnumerator loadAppListFromWeb()
 	{
-		WWW url2 = new WWW("http://api.appcatalog.example/ios/appofdayios.txt");
-		yield return url2;
-		if(url2.error == null)
+		WWW www = new WWW("http://api.appcatalog.example/ios/appofdayios.txt");
+		yield return www;
+		if(www.error == null)
 		{
-			string file = url2.text;
+			string file = www.text;
 			File.WriteAllText(Application.persistentDataPath + "/appofdayios",file);
 		}
 	}
@@ -294,7 +294,7 @@ public class AppOfTheDayU5 : MonoBehaviour
 					// Only downloads that decode to a texture are cached. The target callback
 					// fires only on download, never on a cache hit.
 					File.WriteAllBytes(path,www.bytes);						
-					onloaded(downloaded as Texture);
+					onloaded(downloaded);
 					texture = downloaded;
 					if(target != null && !string.IsNullOrEmpty(callback))
 					{

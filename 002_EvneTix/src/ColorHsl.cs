@@ -37,9 +37,9 @@ public class ColorHsl  {
 
 	public ColorHsl (Color c) {
 		_a = c.a;
-		float[] rgba = new float[]{ c.r, c.b, c.g };
-		float cmax = Mathf.Max (rgba);
-		float cmin = Mathf.Min (rgba);
+		float[] rgb = new float[]{ c.r, c.b, c.g };
+		float cmax = Mathf.Max (rgb);
+		float cmin = Mathf.Min (rgb);
 		float delta = cmax-cmin;
 		_l = (cmax + cmin)/2;
 

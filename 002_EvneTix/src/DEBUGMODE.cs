@@ -15,14 +15,14 @@ public class DEBUGMODE : MonoBehaviour {
 		select.fontSize = 12;
 		GUIContent content = new GUIContent("TEST MODE ENABLED");
 		select.fontStyle = FontStyle.Bold;
-		int x = Screen.height;
-		int y = 12;
+		int screenHeight = Screen.height;
+		int labelHeight = 12;
 		select.normal.textColor = Color.white;
-		GUI.Label(new Rect(0, x-y+0, 500, y),content,select);
-		GUI.Label(new Rect(0, x-y-2, 500, y),content,select);
-		GUI.Label(new Rect(2, x-y+0, 500, y),content,select);
-		GUI.Label(new Rect(2, x-y-2, 500, y),content,select);
+		GUI.Label(new Rect(0, screenHeight-labelHeight+0, 500, labelHeight),content,select);
+		GUI.Label(new Rect(0, screenHeight-labelHeight-2, 500, labelHeight),content,select);
+		GUI.Label(new Rect(2, screenHeight-labelHeight+0, 500, labelHeight),content,select);
+		GUI.Label(new Rect(2, screenHeight-labelHeight-2, 500, labelHeight),content,select);
 		select.normal.textColor = Color.black;
-		GUI.Label(new Rect(1, x-y-1, 500, y),content,select);
+		GUI.Label(new Rect(1, screenHeight-labelHeight-1, 500, labelHeight),content,select);
 	}
 }

@@ -90,11 +90,11 @@ public class LevelContainer : RectTransform2D {
       this.cycle = cycle;
       
       // First day id of this cycle, for example cycle 3 with 7 days per container starts at 21.
-      int max = cycle * LevelSelectorTest.CONTAINER_DAYS;
+      int firstId = cycle * LevelSelectorTest.CONTAINER_DAYS;
       int maxPlayedDay = PrefManager.Instance.maxPlayedDay;
       for(int i = 0; i < days.Length; i++)
       {
-         int id = max + i;
+         int id = firstId + i;
          
          days[i].id = id;
          
@@ -122,12 +122,11 @@ public class LevelContainer : RectTransform2D {
       Color bordersColor = LevelSelectorBG.Instance.borderColor;
       for(int i = 0; i < days.Length; i++)
       {
-         float dayRight = x + days[i].x - days[i].mWidth;
-         float dayLeft = x + days[i].x + days[i].mWidth;
+         float dayLeft = x + days[i].x - days[i].mWidth;
+         float dayRight = x + days[i].x + days[i].mWidth;
          
-         // The day is shown only while part of it is on screen and its id is below dayMax; the
-         // names dayLeft and dayRight are the opposite way round from their values.
-         bool visible = dayLeft > 0 && dayRight < CameraUI.width && days[i].id < GameManager.Instance.dayMax;
+         // The day is shown only while part of it is on screen and its id is below dayMax.
+         bool visible = dayRight > 0 && dayLeft < CameraUI.width && days[i].id < GameManager.Instance.dayMax;
          days[i].visible = visible;
          
          // A pressed day keeps its pressed colours, so the border colour is not applied to it.

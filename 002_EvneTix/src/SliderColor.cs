@@ -7,12 +7,12 @@ public class SliderColor : MonoBehaviour {
 	public Color[] colors = {Color.red, Color.yellow, Color.green};
 
 	private Slider mBar;
-	private RectTransform mSprite;
+	private RectTransform mFillRect;
 
 	void Start()
 	{
 		mBar = GetComponent<Slider>();
-		mSprite = mBar.fillRect;
+		mFillRect = mBar.fillRect;
 		// Colours the bar before the first frame.
 		Update();
 	}

@@ -9,8 +9,8 @@ public class testText : MonoBehaviour {
 		TextManager.Affect(GetComponent<Text>(), ()=>{
 		var s = string.Empty;
 		foreach (var item in TextManager.translate.allkeys()) {
-			var item2 = TextManager.translate[item].Replace("\n", " ");
-			foreach (var c in item2) {
+			var translation = TextManager.translate[item].Replace("\n", " ");
+			foreach (var c in translation) {
 				if(s.Contains(string.Empty+c) || char.IsWhiteSpace(c)) continue;
 				s += c;
 			}
