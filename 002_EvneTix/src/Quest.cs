@@ -59,8 +59,8 @@ public class Quest : MonoBehaviour
 			int i = 0;
 			foreach (incrementable o in recompenses)
 			{
-				byte[] foryou = System.BitConverter.GetBytes (o.increment);
-				foreach (byte b in foryou)
+				byte[] incrementBytes = System.BitConverter.GetBytes (o.increment);
+				foreach (byte b in incrementBytes)
 					res [i++] = b;
 			}
 			return res;
@@ -81,7 +81,7 @@ public class Quest : MonoBehaviour
 	{
 		if (AndroidPlugin.Core.IsAmazon ())
 			return;
-		CollectionEventManager.eventGameServices_onQuestCompleted += new System.Action<AndroidPlugin.GameServices.Quests.Quest> (completed);
+		CollectionEventManager.eventGameServices_onQuestCompleted += completed;
 	}
 
 	void OnDestroy ()
