@@ -341,7 +341,7 @@ public class DrarevioIntroScreen : MonoBehaviour
 	{
 		for (var i = 0; i < apiPreHome.items.Count; i++)
 		{
-			GameObject pop = (GameObject)Instantiate(prefabButtonForList);
+			GameObject pop = Instantiate(prefabButtonForList);
 			pop.GetComponent<RectTransform>().SetParent(uiScrollView.content);
 			pop.GetComponent<RectTransform>().localScale = Vector3.one;
 			pop.GetComponent<IntroScreenButton>().cleanImageAndLabelInList();

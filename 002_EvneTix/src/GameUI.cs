@@ -135,9 +135,7 @@ public class GameUI : GameStage {
 	}
 
 	public override void buttonsHandler(MenuButton2D button) {
-		MenuButton2D.Types type = button.type;
-
-		if (type == MenuButton2D.Types.Pause) {
+		if (button.type == MenuButton2D.Types.Pause) {
 			PluginScript.Instance.track("game/pause");
 			pauseGame();
 		}
@@ -323,7 +321,7 @@ public class GameUI : GameStage {
 	private void pauseGame(bool force=false) {
 		// Crafting and dragging stop first so no item stays mid-drag while paused.
 		CraftingCake.Instance.setActivated(false);
-		DragSystemUI.Instance.cancelDrag();;
+		DragSystemUI.Instance.cancelDrag();
 		
 		deactivate ();
 		
@@ -382,7 +380,7 @@ public class GameUI : GameStage {
 		CraftingCake.Instance.setActivated(false);
 		ShowCaseManager.Instance.setActivated(false);
 		
-		DragSystemUI.Instance.cancelDrag();;
+		DragSystemUI.Instance.cancelDrag();
 		
 		OrderManager.Instance.goAllOut();
 		

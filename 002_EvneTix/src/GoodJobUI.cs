@@ -422,13 +422,13 @@ public class GoodJobUI : GameStage
         resultCounter.text = GameManager.gameScore.ToString();
 
         // Goal
-        goalCounter.text = (GameManager.goal).ToString();
+        goalCounter.text = GameManager.goal.ToString();
 
         // +-
-        int diff = (GameManager.gameScore - GameManager.goal);
+        int diff = GameManager.gameScore - GameManager.goal;
         // Only positive differences get a "+"; a negative one keeps its own minus. Score 120
         // against goal 100 gives "+20", 80 gives "-20", 100 gives "0".
-        scoreCounter.text = (diff <= 0 ? "" : "+") + (diff).ToString();
+        scoreCounter.text = (diff <= 0 ? "" : "+") + diff.ToString();
 
         // Icon score
         scoreIcon.sprite = sprites[(int)GameManager.Instance.gameType];
@@ -451,7 +451,7 @@ public class GoodJobUI : GameStage
 
         // For game type 0 the result counter shows the money total, so the difference to the goal
         // is animated as well.
-        if (GameManager.Instance.gameType == 0)
+        if (GameManager.Instance.gameType == GameManager.GameType.Money)
         {
             diffTween.from = GameManager.gameGain - GameManager.goal;
             diffTween.to = GameManager.gameGain * 2 - GameManager.goal;
@@ -593,7 +593,7 @@ public class GoodJobUI : GameStage
         tipsCounter.text = Mathf.RoundToInt(tipsTween.value).ToString();
         moneyCounter.text = Mathf.RoundToInt(totalTween.value).ToString();
 
-        if (GameManager.Instance.gameType == 0)
+        if (GameManager.Instance.gameType == GameManager.GameType.Money)
         {
             resultCounter.text = moneyCounter.text;
             scoreCounter.text = Mathf.RoundToInt(diffTween.value).ToString();

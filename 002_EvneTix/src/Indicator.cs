@@ -69,9 +69,9 @@ public class Indicator : RectTransform2D {
 		int colorId = (value == GameManager.Instance.satisfactionFail ? 4 : OrderManager.Instance.lastOrderSmiley) * 2;
 
 		label.color = GainIndicators.Instance.colors [colorId];
-		((Shadow)labelOutline).effectColor = GainIndicators.Instance.colors [colorId + 1];
+		labelOutline.effectColor = GainIndicators.Instance.colors [colorId + 1];
 		icon.color = GainIndicators.Instance.colors [colorId];
-		((Shadow)iconOutline).effectColor = GainIndicators.Instance.colors [colorId + 1];
+		iconOutline.effectColor = GainIndicators.Instance.colors [colorId + 1];
 	}
 
 	public void show() {

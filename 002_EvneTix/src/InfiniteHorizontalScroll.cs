@@ -7,9 +7,8 @@ public class InfiniteHorizontalScroll : InfiniteScroll
 	{
 		// Item size includes the layout spacing, so content needs a HorizontalLayoutGroup and
 		// items a LayoutElement.
-		float contentSpacing = ((content.GetComponent<HorizontalLayoutGroup>() as HorizontalOrVerticalLayoutGroup).spacing);
-		float itemSize = item.GetComponent<LayoutElement>().minWidth + contentSpacing;
-		return itemSize;
+		float contentSpacing = content.GetComponent<HorizontalLayoutGroup>().spacing;
+		return item.GetComponent<LayoutElement>().minWidth + contentSpacing;
 	}
 	
 	protected override float GetDimension(Vector2 vector)

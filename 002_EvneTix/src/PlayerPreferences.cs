@@ -533,7 +533,7 @@ public class PlayerPreferenceEnum<E> : PlayerPreferenceEnumRoot
         {
             val_ = value;
             initialized = true;
-            SetInt(crypt, key, Convert.ToInt32(Convert.ToInt32(val_)));
+            SetInt(crypt, key, Convert.ToInt32(val_));
             Save(crypt);
             if (onchange != null)
                 onchange(val_);

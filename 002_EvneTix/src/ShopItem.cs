@@ -40,7 +40,7 @@ public class ShopItem : MonoBehaviour {
 			}
 
 			// Level 2 fills half the bar; level 0 shows a sliver instead of an empty bar.
-			levelBar.fillAmount = (value != 0 ? (float)value/4f : 0.001f);
+			levelBar.fillAmount = (value != 0 ? value/4f : 0.001f);
 			if(value >= 4) {
 				priceIcon.gameObject.SetActive(false);
 				priceLabel.gameObject.SetActive(false);

@@ -421,8 +421,7 @@ public class SoundEventManager : MonoBehaviour
 		{
 			return gameObject.AddComponent<AudioSource>();
 		}
-		AudioSource ret = pipeAudio.Pop();
-		return ret;
+		return pipeAudio.Pop();
 	}
 
 	/// <summary>
@@ -560,9 +559,9 @@ public class SoundEventManager : MonoBehaviour
 			findcfg(refaudio).StopLoop(fade);
 	}
 
-	public void StopLoopNow(AudioClipConfig a, float delay = 1)
+	public void StopLoopNow(AudioClipConfig a, float fade = 1)
 	{
-		a.StopLoop(delay);
+		a.StopLoop(fade);
 	}
 
 	public AudioClipConfig findcfg(RefAudioClip r)

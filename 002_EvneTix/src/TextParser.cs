@@ -119,6 +119,6 @@ public class TextParser
 	public IEnumerator<string>	GetEnumerator()
 	{
 		if(textTable==null) return null;
-		return (IEnumerator<string>)textTable.Keys.GetEnumerator();
+		return textTable.Keys.GetEnumerator();
 	}
 }
