@@ -39,7 +39,7 @@ public class Item : MonoBehaviour {
 		Toppings
 	}
 
-	public static readonly int[] heights = { 15, 0, 44, 0, TOTAL_ITEMS, -25, 24, 0, 0, -28, 0, 0 };
+	public static readonly int[] heights = { 15, 0, 44, 0, 18, -25, 24, 0, 0, -28, 0, 0 };
 
 	public Type type;
 	public bool alternate;
@@ -55,7 +55,7 @@ public class Item : MonoBehaviour {
 	/// is checked first because C# integer division gives -1 / 3 = 0, which is Bases.
 	/// </summary>
 	public static Rank getRank(int type) {
-		if (type == -1) return Rank.None;
+		if (type == (int)Type.None) return Rank.None;
 
 		return (Rank)(type / 3);
 	}

@@ -77,8 +77,7 @@ public class SettingsUI : GameStage {
 			SoundManager.Instance.PlaySound(SoundManager.Instance.menuButton);
 			Application.OpenURL("http://www.studio-games.example/privacypolicy/");
 			break;
-		// default() is the enum's zero value, so that button type goes back home.
-		case default(MenuButton2D.Types):
+		case MenuButton2D.Types.Home:
 			backToHome();
 			break;
 		}
