@@ -1,54 +1,4 @@
 using System;
-using UnityEngine;
-
-
-public interface IDraggableUI
-{
-    void OnStartDrag();
-    void OnDrag();
-    void OnStopDrag();
-    void OnDrop(GameObject dropTarget);
-    void OnDropOut();
-}
-
-[Serializable]
-public struct BackgroundData
-{
-    public string name;
-
-    public Texture2D texture;
-
-    public Color color1;
-
-    public Color color2;
-
-    public Vector2 scroll;
-
-    public float scale;
-}
-
-
-public interface IObservable<T>
-{
-    /// <summary>
-    /// 获取该值
-    /// </summary>
-    /// <returns></returns>
-    T Get();
-
-    /// <summary>
-    /// 添加监听事件
-    /// </summary>
-    /// <param name="act"></param>
-    void addObserver(System.Action<T> act);
-
-    /// <summary>
-    /// 移除监听事件
-    /// </summary>
-    /// <param name="act"></param>
-    void removeObserver(System.Action<T> act);
-}
-
 
 /// <summary>
 /// 二维布尔偏好数组接口
@@ -149,13 +99,4 @@ public interface IPlayerPreferenceArrayInt
         get;
         set;
     }
-}
-
-
-
-[System.Serializable]
-public struct TweenGroup
-{
-    public string name;
-    public TweenUI[] tweens;
 }

@@ -1,0 +1,6 @@
+[System.Serializable]
+public struct TweenGroup
+{
+    public string name;
+    public TweenUI[] tweens;
+}
